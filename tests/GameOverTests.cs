@@ -80,6 +80,7 @@ namespace Game.Tests
             Assert.Equal(won ? 1 : 0, PlayerPrefs.GetInt("levelnexttrue"));
             if (won)
                 Assert.Contains(new[] { "Good", "Excellent", "Nice", "Superb" }, h => text.StartsWith(start + h + "\n\nUnlock"));
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]

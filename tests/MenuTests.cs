@@ -114,13 +114,6 @@ namespace Game.Tests
             Assert.True(menu.Guns_Details[1].activeSelf);
             Assert.False(menu.Next.activeSelf);
 
-            menu.OnBackGun();
-            EngineHost.Run(1f);
-            Assert.Equal(0f, menu.Guns.transform.localPosition.x);
-            Assert.True(menu.Guns_Details[0].activeSelf);
-
-            menu.OnNextGun();
-            EngineHost.Run(1f);
             PlayerPrefs.SetString("canUseGun2", "true");
             EngineHost.Frame();
             Assert.True(menu.Next.activeSelf);
@@ -135,19 +128,30 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(1, "canUseGun2", false)]
-        [InlineData(2, "canUseGun3", true)]
-        [InlineData(3, "canUseGun4", false)]
-        [InlineData(4, "canUseGun5", true)]
-        [InlineData(5, "canUseGun6", true)]
-        [InlineData(5, "canUseGun6", false)]
-        public void ShopShowsNextOnlyForABoughtGun(int gun, string key, bool bought)
+        [InlineData(1, false)]
+        [InlineData(1, true)]
+        [InlineData(2, false)]
+        [InlineData(2, true)]
+        [InlineData(3, false)]
+        [InlineData(3, true)]
+        [InlineData(4, false)]
+        [InlineData(4, true)]
+        [InlineData(5, false)]
+        [InlineData(5, true)]
+        public void ShopShowsNextOnlyForABoughtGunAndSlidesBack(int gun, bool bought)
         {
-            if (bought) PlayerPrefs.SetString(key, "true");
+            if (bought) PlayerPrefs.SetString("canUseGun" + (gun + 1), "true");
             var menu = OpenShopAtGun(gun);
             Assert.True(menu.Guns_Details[gun].activeSelf);
             Assert.Equal(bought, menu.Next.activeSelf);
             Assert.Equal(!bought, menu.GunLocked[gun - 1].activeSelf);
+            Assert.Equal(-14f * gun, menu.Guns.transform.localPosition.x);
+
+            menu.OnBackGun();
+            EngineHost.Run(1f);
+            Assert.True(menu.Guns_Details[gun - 1].activeSelf);
+            Assert.Equal(-14f * (gun - 1), menu.Guns.transform.localPosition.x);
+            Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
