@@ -11,6 +11,7 @@ namespace Game.Tests
         {
             PlayerPrefs.SetInt("NextMissionNum", 3);
             PlayerPrefs.SetInt("ButtonNumber", 2);
+            Scenes.SharkPrefab().GetComponent<NavMeshAgent>().enabled = false; // the sharks keep away
             Load(2);
             return Find<MissionManager>();
         }
@@ -60,15 +61,15 @@ namespace Game.Tests
             GameObject deer = null;
             EngineHost.BuildScene(() =>
             {
-                Destinations(new Vector3(0f, 0f, 40f));
-                deer = Deer(Vector3.zero, "deer_walking", "deer_eating");
+                Destinations(new Vector3(0f, 0f, -80f));
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", "deer_eating");
             });
             deer.GetComponent<AfterMissedFireHandler>().ActiveAiOnCondition();
 
             for (int i = 0; i < 600 && !manager.MDeer_Escaped; i++) EngineHost.Frame();
 
             Assert.True(manager.MDeer_Escaped);
-            float left = Vector3.Distance(deer.transform.position, new Vector3(0f, 0f, 40f));
+            float left = Vector3.Distance(deer.transform.position, new Vector3(0f, 0f, -80f));
             Assert.InRange(left, 3.5f, 5f);
             Assert.Equal("deer_running", deer.GetComponent<Animation>().playing);
             Assert.Equal(7f, deer.GetComponent<NavMeshAgent>().speed);
@@ -87,13 +88,291 @@ namespace Game.Tests
             GameObject deer = null;
             EngineHost.BuildScene(() =>
             {
-                Destinations(new Vector3(0f, 0f, away));
-                deer = Deer(Vector3.zero, "deer_walking", "deer_eating");
+                Destinations(new Vector3(0f, 0f, -40f - away));
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", "deer_eating");
             });
             deer.GetComponent<AfterMissedFireHandler>().ActiveAiOnCondition();
             EngineHost.Run(4f);
 
             Assert.Equal(escapes, manager.MDeer_Escaped);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // A4
+        [Fact]
+        public void DeerWandersBetweenWalkAndIdleClips()
+        {
+            Mission();
+            GameObject deer = null;
+            EngineHost.BuildScene(() =>
+            {
+                Destinations(new Vector3(0f, 0f, -200f));
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", "deer_eating");
+            });
+            var animation = deer.GetComponent<Animation>();
+
+            // The walk clip plays for one frame, then the first idle pick stands for a clip length.
+            EngineHost.Frame();
+            Assert.Equal("deer_walking", animation.playing);
+            EngineHost.Run(0.5f);
+            Assert.Equal("deer_eating", animation.playing);
+            Vector3 eating = deer.transform.position;
+            EngineHost.Run(0.4f);
+            Assert.Equal(eating, deer.transform.position);
+
+            EngineHost.Run(1f);
+            Assert.Equal("deer_walking", animation.playing);
+            Vector3 from = deer.transform.position;
+            EngineHost.Run(1f);
+            Assert.Equal(2.2f, Vector3.Distance(from, deer.transform.position), 1);
+            EngineHost.Run(4.7f);
+            Assert.Equal("deer_eating", animation.playing);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Gallop, trot and jump keep moving at 4.2 through the idle phase; other idles stand.
+        [Theory]
+        [InlineData("deer_galloping", 4.2f)]
+        [InlineData("deer_trotting", 4.2f)]
+        [InlineData("deer_eating", 0f)]
+        public void DeerIdleClipsMoveOrStand(string idle, float speed)
+        {
+            Mission();
+            GameObject deer = null;
+            EngineHost.BuildScene(() =>
+            {
+                Destinations(new Vector3(0f, 0f, -200f));
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", idle);
+            });
+            EngineHost.Run(0.25f);
+            Assert.Equal(idle, deer.GetComponent<Animation>().playing);
+            Vector3 from = deer.transform.position;
+            EngineHost.Run(0.5f);
+
+            Assert.Equal(speed * 0.5f, Vector3.Distance(from, deer.transform.position), 1);
+        }
+
+        static GameObject Predator(string name, Vector3 at, string tag = "Enemy")
+        {
+            var predator = Scenes.Make(name, null, true, tag);
+            predator.transform.position = at;
+            predator.AddComponent<NavMeshAgent>();
+            predator.AddComponent<Animation>().clip = new AnimationClip("idle", 1f);
+            predator.AddComponent<BoxCollider>();
+            return predator;
+        }
+
+        // A5
+        [Fact]
+        public void PredatorTouchKillsTheDeerAndNamesTheKiller()
+        {
+            var manager = Mission();
+            GameObject deer = null;
+            EngineHost.BuildScene(() =>
+            {
+                Destinations(new Vector3(0f, 0f, -200f));
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", "deer_eating");
+                Predator("Wolf", new Vector3(0f, 0f, -10f)).GetComponent<NavMeshAgent>().speed = 20f;
+            });
+            EngineHost.Frame();
+            Assert.Equal("NotYet", PlayerPrefs.GetString("KillerName"));
+            GameObject.Find("Wolf").GetComponent<NavMeshAgent>().SetDestination(deer.transform.position);
+
+            for (int i = 0; i < 300 && !manager.MDeer_KilledByEnemy; i++) EngineHost.Frame();
+
+            Assert.True(manager.MDeer_KilledByEnemy);
+            Assert.Equal("Wolf", PlayerPrefs.GetString("KillerName"));
+            Assert.Equal("deer_died", deer.GetComponent<Animation>().playing);
+            Assert.False(deer.GetComponent<NavMeshAgent>().enabled);
+            Assert.False(deer.GetComponent<Deer_AI>().enabled);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Only a touch by something rooted at an "Enemy" kills, and only the first names the killer.
+        [Fact]
+        public void OnlyTheFirstEnemyTouchKills()
+        {
+            var manager = Mission();
+            GameObject deer = null;
+            EngineHost.BuildScene(() =>
+            {
+                Destinations(new Vector3(0f, 0f, -200f));
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", "deer_eating");
+            });
+            EngineHost.Frame();
+            foreach (var (name, tag) in new[] { ("Hunter", "Player"), ("Bear", "Enemy"), ("Wolf", "Enemy") })
+            {
+                EngineHost.BuildScene(() => Predator(name, deer.transform.position, tag));
+                EngineHost.Frame();
+                Assert.Equal(tag == "Enemy", manager.MDeer_KilledByEnemy);
+            }
+            Assert.Equal("Bear", PlayerPrefs.GetString("KillerName"));
+            Vector3 dead = deer.transform.position;
+            EngineHost.Run(1f);
+            Assert.Equal(dead, deer.transform.position);
+        }
+
+        static AnimalAttackingAI Hunter(Vector3 at)
+        {
+            var ai = Predator("Lion", at).AddComponent<AnimalAttackingAI>();
+            ai.RoarAnimationName = "roar";
+            ai.runAnimationName = "run";
+            ai.HUNTING_ANIM_NAMES = new[] { "walk" };
+            ai.ATTAK_ANIM_NAME = new[] { "bite" };
+            return ai;
+        }
+
+        // A6
+        [Fact]
+        public void HunterRoarsThenRunsAtTheDeer()
+        {
+            Mission();
+            AnimalAttackingAI lion = null;
+            EngineHost.BuildScene(() =>
+            {
+                Scenes.Make("Deer", null, true, "MDeer").transform.position = new Vector3(0f, 0f, -40f);
+                lion = Hunter(new Vector3(0f, 0f, -140f));
+            });
+            EngineHost.Frame();
+            var animation = lion.GetComponent<Animation>();
+            Assert.Equal("roar", animation.playing);
+            Assert.True(lion.Enemy_NavMeshAgent.isStopped);
+
+            EngineHost.Run(1.1f);
+            Assert.Equal("run", animation.playing);
+            Assert.Equal(15f, lion.Enemy_NavMeshAgent.speed);
+            float from = lion.transform.position.z;
+            EngineHost.Run(2f);
+            Assert.Equal(from + 15f * 2f, lion.transform.position.z, 1);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Distance stages: 200 and over walks looking for a hunt, 11-150 roars and sprints, under 10
+        // attacks slowly; in 150-200 and 10-11 nothing changes.
+        [Theory]
+        [InlineData(250f, 3.5f, "walk")]
+        [InlineData(100f, 15f, "roar")]
+        [InlineData(5f, 2f, "bite")]
+        [InlineData(175f, 3.5f, null)]
+        [InlineData(10.5f, 3.5f, null)]
+        public void HunterStagesByDistance(float away, float speed, string clip)
+        {
+            Mission();
+            AnimalAttackingAI lion = null;
+            EngineHost.BuildScene(() =>
+            {
+                Scenes.Make("Deer", null, true, "MDeer").transform.position = new Vector3(0f, 0f, -40f);
+                lion = Hunter(new Vector3(0f, 0f, -40f - away));
+            });
+            EngineHost.Frame();
+
+            Assert.Equal(speed, lion.Enemy_NavMeshAgent.speed);
+            Assert.Equal(clip, lion.GetComponent<Animation>().playing);
+        }
+
+        // A7
+        [Fact]
+        public void PredatorFindsAlertsChasesAndKillsTheDeer()
+        {
+            var manager = Mission();
+            GameObject deer = null;
+            Animal_Attacking_AI dog = null;
+            EngineHost.BuildScene(() =>
+            {
+                Destinations(new Vector3(-300f, 0f, 0f));
+                deer = Deer(new Vector3(-30f, 0f, 0f), "deer_walking", "deer_eating");
+                deer.transform.rotation = Quaternion.LookRotation(Vector3.left);
+                dog = Predator("Dog", new Vector3(-30f, 0f, -45f)).AddComponent<Animal_Attacking_AI>();
+                dog.AlertForAttack = "howl";
+                dog.EatingAnimation = "eat";
+                dog.HUNTING_ANIM_NAMES = new[] { "walk" };
+                dog.Attack_Run_ANIM = new[] { "gallop" };
+                dog.FinalAttackAnim = new[] { "leap" };
+            });
+            var animation = dog.GetComponent<Animation>();
+            EngineHost.Frame();
+            Assert.Equal("howl", animation.playing);
+            Assert.Equal(7f, dog.MyNavMeshAgent.speed);
+
+            EngineHost.Run(1.1f);
+            Assert.Equal("gallop", animation.playing);
+            for (int i = 0; i < 600 && deer.GetComponent<MDEER_Movement>().enabled; i++) EngineHost.Frame();
+            Assert.True(Vector3.Distance(dog.transform.position, deer.transform.position) < 30f);
+            Assert.True(deer.GetComponent<Deer_AI>().enabled);
+            Assert.True(deer.GetComponent<NavMeshAgent>().enabled);
+            Assert.Equal(10f, dog.MyNavMeshAgent.speed);
+
+            for (int i = 0; i < 900 && !manager.MDeer_KilledByEnemy; i++) EngineHost.Frame();
+            Assert.True(manager.MDeer_KilledByEnemy);
+            Assert.Equal("Dog", PlayerPrefs.GetString("KillerName"));
+            Assert.Equal("leap", animation.playing);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // A8
+        [Fact]
+        public void AnimalWalksOneGroupInOrderThenTheOther()
+        {
+            Animal_AI ai = null;
+            EngineHost.BuildScene(() =>
+            {
+                var root = Scenes.Make("Destinations").transform;
+                foreach (var (group, x) in new[] { ("UpSideGroup", 0f), ("DownSideGroup", 100f) })
+                {
+                    var g = Scenes.Make(group, root).transform;
+                    for (int i = 0; i < 3; i++) Point("AIPoint" + i, g, new Vector3(x, 0f, i * 20f), "Untagged");
+                    Point("Rock", g, new Vector3(x, 0f, -50f), "Untagged");
+                }
+                ai = Scenes.Make("Boar").AddComponent<Animal_AI>();
+                ai.gameObject.AddComponent<NavMeshAgent>().speed = 30f;
+            });
+            var visits = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < 60 * 20; i++)
+            {
+                EngineHost.Frame();
+                string at = ai.Destination.parent.name[0] + ai.Destination.name.Substring(7);
+                if (visits.Count == 0 || visits[visits.Count - 1] != at) visits.Add(at);
+            }
+
+            Assert.Equal(3, ai.PointsOfUpGroup.Count);
+            string start = visits[0];
+            int first = start[1] - '0';
+            var expected = Enumerable.Range(first, 3 - first).Select(n => start[0] + n.ToString()).ToList();
+            string other = start[0] == 'U' ? "D" : "U";
+            Assert.Equal(expected, visits.Take(expected.Count));
+            Assert.StartsWith(other, visits[expected.Count]);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // A9
+        [Fact]
+        public void EnemyWalksIdlesAndObeysTheKeys()
+        {
+            EnemyMovement bear = null;
+            EngineHost.BuildScene(() =>
+            {
+                bear = Scenes.Make("Bear").AddComponent<EnemyMovement>();
+                bear.gameObject.AddComponent<CharacterController>();
+                bear.gameObject.AddComponent<Animation>().clip = new AnimationClip("walk", 1f);
+                bear.ObjectAnimtions = new[] { new AnimationClip("walk", 1f), new AnimationClip("sniff", 1f) };
+            });
+            var animation = bear.GetComponent<Animation>();
+            EngineHost.Frame();
+            Assert.Equal("walk", animation.playing);
+            EngineHost.Run(0.5f);
+            Assert.Equal("sniff", animation.playing);
+
+            Input.Hold(KeyCode.N);
+            Vector3 from = bear.transform.position;
+            EngineHost.Run(3f);
+            Assert.Equal("sniff", animation.playing);
+            Assert.Equal(from, bear.transform.position);
+
+            Input.Release(KeyCode.N);
+            Input.Press(KeyCode.M);
+            EngineHost.Run(1f);
+            Assert.Equal("walk", animation.playing);
+            Assert.Equal(3f, bear.transform.position.z - from.z, 1);
             Assert.Empty(EngineHost.Exceptions);
         }
     }
