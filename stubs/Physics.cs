@@ -98,12 +98,13 @@ namespace UnityEngine
                 .SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed);
         }
 
-        /// <summary>Every enabled collider the ray meets within the distance, in no set order.</summary>
+        /// <summary>Every enabled collider the ray meets within the distance, in no set order; a
+        /// collider that holds the ray's origin is not met, as in the engine.</summary>
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity)
         {
             var hits = new List<RaycastHit>();
             foreach (var c in Colliders())
-                if (c.bounds.IntersectRay(ray, out float distance) && distance <= maxDistance)
+                if (!c.bounds.Contains(ray.origin) && c.bounds.IntersectRay(ray, out float distance) && distance <= maxDistance)
                     hits.Add(new RaycastHit { collider = c, distance = distance, point = ray.GetPoint(distance) });
             return hits.ToArray();
         }

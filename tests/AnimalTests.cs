@@ -375,5 +375,86 @@ namespace Game.Tests
             Assert.Equal(3f, bear.transform.position.z - from.z, 1);
             Assert.Empty(EngineHost.Exceptions);
         }
+
+        static DeerMovement Herd(string name, Vector3 at, bool active = true)
+        {
+            var deer = Scenes.Make(name, null, active, "Deer");
+            deer.transform.position = at;
+            deer.AddComponent<CharacterController>();
+            deer.AddComponent<Animation>();
+            return deer.AddComponent<DeerMovement>();
+        }
+
+        // A2
+        [Fact]
+        public void OneDeerShotSendsTheHerdRunningForFourSeconds()
+        {
+            DeerMovement a = null, b = null, away = null;
+            EngineHost.BuildScene(() =>
+            {
+                a = Herd("DeerA", Vector3.zero);
+                b = Herd("DeerB", new Vector3(10f, 0f, 0f));
+                away = Herd("DeerC", new Vector3(20f, 0f, 0f), false);
+            });
+            EngineHost.Frame();
+            a.OneDeerShot("Deer");
+            EngineHost.Run(0.3f);
+
+            foreach (var deer in new[] { a, b })
+                Assert.Equal("run", deer.GetComponent<Animation>().playing);
+            Assert.Null(away.GetComponent<Animation>().playing);
+            float from = b.transform.position.z;
+            EngineHost.Run(1f);
+            Assert.Equal(3f, b.transform.position.z - from, 1);
+
+            EngineHost.Run(3f);
+            Assert.NotEqual("run", a.GetComponent<Animation>().playing);
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        // Moods: 0 and 1 stand in an idle pose, 2 walks forward; a deer in the air falls to the ground.
+        [Theory]
+        [InlineData(0, "idle", 0f)]
+        [InlineData(1, "idle2_", 0f)]
+        [InlineData(2, "walk", 3f)]
+        public void DeerMoodsPickTheClipAndTheMotion(int state, string clip, float moved)
+        {
+            DeerMovement deer = null;
+            EngineHost.BuildScene(() => deer = Herd("Deer", new Vector3(0f, 5f, 0f)));
+            deer.state = state;
+            EngineHost.Run(1f);
+
+            Assert.Equal(clip, deer.GetComponent<Animation>().playing);
+            Assert.Equal(moved, deer.transform.position.z, 1);
+            Assert.Equal(moved > 0f ? 0f : 5f, deer.transform.position.y);
+        }
+
+        // A3
+        [Fact]
+        public void DeerAnimatorSetsOneBoolAndWalksForward()
+        {
+            string[] names = { "Walking", "Jumping", "Trotting", "Galloping", "Eating", "Lay", "Up", "Attack", "Died" };
+            DeerAnimator deer = null;
+            EngineHost.BuildScene(() =>
+            {
+                var root = Scenes.Make("Run away Destination").transform;
+                Point("Meadow", root, new Vector3(30f, 0f, 30f), "MDEER_WALK_AREA");
+                deer = Scenes.Make("Deer").AddComponent<DeerAnimator>();
+                deer.gameObject.AddComponent<CharacterController>();
+                deer.deer = deer.gameObject.AddComponent<Animator>();
+                deer.deer.runtimeAnimatorController = new RuntimeAnimatorController("Deer", names.Select(n => new AnimationClip(n, 1f)).ToArray());
+            });
+            EngineHost.Frame();
+            Assert.Single(names, n => deer.deer.GetBool(n));
+            Assert.True(deer.Walk_Anim_Played);
+            Assert.True(deer.transform.position.z > 0f);
+
+            for (int i = 0; i < 600; i++)
+            {
+                EngineHost.Frame();
+                Assert.Single(names, n => deer.deer.GetBool(n));
+            }
+            Assert.Empty(EngineHost.Exceptions);
+        }
     }
 }
