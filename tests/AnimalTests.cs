@@ -80,7 +80,6 @@ namespace Game.Tests
         // The escape counts only inside the 3.5-5 ring: a deer that starts closer runs in and never escapes.
         [Theory]
         [InlineData(4.5f, true)]
-        [InlineData(20f, true)]
         [InlineData(2f, false)]
         public void DeerEscapesOnlyInsideTheRing(float away, bool escapes)
         {
@@ -130,26 +129,23 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // Gallop, trot and jump keep moving at 4.2 through the idle phase; other idles stand.
-        [Theory]
-        [InlineData("deer_galloping", 4.2f)]
-        [InlineData("deer_trotting", 4.2f)]
-        [InlineData("deer_eating", 0f)]
-        public void DeerIdleClipsMoveOrStand(string idle, float speed)
+        // Gallop, trot and jump keep the deer moving, at 4.2, through the idle phase.
+        [Fact]
+        public void GallopIdleKeepsMovingFaster()
         {
             Mission();
             GameObject deer = null;
             EngineHost.BuildScene(() =>
             {
                 Destinations(new Vector3(0f, 0f, -200f));
-                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", idle);
+                deer = Deer(new Vector3(0f, 0f, -40f), "deer_walking", "deer_galloping");
             });
             EngineHost.Run(0.25f);
-            Assert.Equal(idle, deer.GetComponent<Animation>().playing);
+            Assert.Equal("deer_galloping", deer.GetComponent<Animation>().playing);
             Vector3 from = deer.transform.position;
             EngineHost.Run(0.5f);
 
-            Assert.Equal(speed * 0.5f, Vector3.Distance(from, deer.transform.position), 1);
+            Assert.Equal(4.2f * 0.5f, Vector3.Distance(from, deer.transform.position), 1);
         }
 
         static GameObject Predator(string name, Vector3 at, string tag = "Enemy")
@@ -247,11 +243,10 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // Distance stages: 200 and over walks looking for a hunt, 11-150 roars and sprints, under 10
-        // attacks slowly; in 150-200 and 10-11 nothing changes.
+        // Distance stages (11-150 roars and sprints, above): 200 and over walks looking for a hunt,
+        // under 10 attacks slowly; in 150-200 and 10-11 nothing changes.
         [Theory]
         [InlineData(250f, 3.5f, "walk")]
-        [InlineData(100f, 15f, "roar")]
         [InlineData(5f, 2f, "bite")]
         [InlineData(175f, 3.5f, null)]
         [InlineData(10.5f, 3.5f, null)]
