@@ -288,6 +288,14 @@ public static class Scenes
         lucky.transform.position = new Vector3(0f, 30f, 0f);
         lucky.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
 
+        var tutorial = Make("TutorialManager").AddComponent<TutorialController>();
+        // The tutorial's own shark, tagged Enemy; TutorialController starts before MissionManager.
+        tutorial.temporaryEnemy = (GameObject)UnityEngine.Object.Instantiate(SharkPrefab(), new Vector3(0f, 0f, 300f), Quaternion.identity);
+        tutorial.myPlayer = player;
+        tutorial.FPSCamera = fpsCamera;
+        foreach (var name in new[] { "JStickBtn", "AimBtn", "FireBtn", "enemy", "ready", "enemyHit", "shotMissed", "btnSkip", "Sheild" })
+            typeof(TutorialController).GetField(name).SetValue(tutorial, Make("Tutorial" + name, ui, false));
+
         var manager = Make("MissionManager").AddComponent<MissionManager>();
         manager.gameObject.AddComponent<AudioSource>();
         manager.Button_Sound = new AudioClip("button");
@@ -315,13 +323,6 @@ public static class Scenes
         manager.LuckyPoints = Make("LUCKYPOINT", ui, false);
         manager.LuckyPoints.AddComponent<ObjectHider>();
         manager.WaterWall = Make("WaterWall");
-
-        var tutorial = Make("TutorialManager").AddComponent<TutorialController>();
-        tutorial.temporaryEnemy = Make("TutorialShark", null, false);
-        tutorial.myPlayer = player;
-        tutorial.FPSCamera = fpsCamera;
-        foreach (var name in new[] { "JStickBtn", "AimBtn", "FireBtn", "enemy", "ready", "enemyHit", "shotMissed", "btnSkip", "Sheild" })
-            typeof(TutorialController).GetField(name).SetValue(tutorial, Make("Tutorial" + name, ui, false));
 
         var prefab = SharkPrefab();
         for (int i = 0; i < 4; i++)

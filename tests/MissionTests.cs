@@ -85,5 +85,206 @@ namespace Game.Tests
             Assert.Equal(Scenes.GameOver, Scene());
             Assert.Empty(EngineHost.Exceptions);
         }
+
+        [Fact]
+        public void ThreeMissedShotsLoseADontMiss3ShotMission()
+        {
+            StartMission(5);
+            EngineHost.Run(2.5f);
+            ShootSky();
+            ShootSky();
+            Assert.Equal(MissionManager.GameoverTag.None, manager.gameoverTag);
+            ShootSky();
+
+            Assert.Equal(MissionManager.GameoverTag.YouLost, manager.gameoverTag);
+            Assert.Equal("YouMissed_3_Shot", PlayerPrefs.GetString("GameLostReason"));
+            Assert.True(manager.gameLostImage.gameObject.activeSelf);
+            Assert.Equal(0, PlayerPrefs.GetInt("didUserWin"));
+        }
+
+        [Fact]
+        public void RunningOutOfTimeLosesWithTimeOverAndTheTimerChangesColour()
+        {
+            StartMission(2);
+            MissionData.Instance.missionTime = 12f;
+            MissionData.Instance.EnemySharkSpeed = 0f;
+            EngineHost.Frame();
+            Assert.Equal(Color.green, manager.missionTimeText.color);
+            EngineHost.Run(2.5f);
+            Assert.Equal(Color.yellow, manager.missionTimeText.color);
+            EngineHost.Run(4f);
+            Assert.Equal(Color.red, manager.missionTimeText.color);
+            Assert.Equal(" 00:09", manager.missionTimeText.text);
+            EngineHost.Run(10f);
+
+            Assert.Equal(MissionManager.GameoverTag.YouLost, manager.gameoverTag);
+            Assert.Equal(MissionManager.GameLostReason.TimeOver, manager.gameLostReason);
+            Assert.Equal("TimeOver", PlayerPrefs.GetString("GameLostReason"));
+            EngineHost.Run(4f);
+            Assert.Equal(Scenes.GameOver, Scene());
+        }
+
+        [Fact]
+        public void ThePlayerKilledLosesWithTheBloodScreen()
+        {
+            StartMission(2);
+            var health = Scenes.Add<PlayerHealthManager>("Health");
+            health.playerMaxHealth = 100f;
+            health.healthBar = health.gameObject.AddComponent<UnityEngine.UI.Image>();
+            EngineHost.Run(2.5f);
+            health.DecreaseHealth(40f);
+            Assert.Equal(0.6f, health.healthBar.fillAmount, 3);
+            Assert.Equal(MissionManager.GameoverTag.None, manager.gameoverTag);
+            health.DecreaseHealth(60f);
+            Assert.Equal(0f, health.healthBar.fillAmount, 3);
+            Assert.Equal(MissionManager.GameLostReason.YouKilled, manager.gameLostReason);
+
+            PlayerPrefs.SetString("PLAYER_LOSE", "YES");
+            EngineHost.Frame();
+            Assert.True(manager.Blood_on_Screen.activeSelf);
+            Assert.True(manager.gameOver);
+            Assert.False(manager.player.GetComponent<FPSController>().enabled);
+            Assert.Equal("YouKilled", PlayerPrefs.GetString("GameLostReason"));
+            Assert.Equal("NO", PlayerPrefs.GetString("PLAYER_LOSE"));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Theory]
+        [InlineData("shot", MissionManager.GameLostReason.MDeer_Killed_by_you)]
+        [InlineData("predator", MissionManager.GameLostReason.DeerKilledByAnimnal)]
+        [InlineData("escaped", MissionManager.GameLostReason.MDeerEscaped)]
+        public void TheDeerLostLosesWithItsReason(string how, MissionManager.GameLostReason reason)
+        {
+            StartMission(2);
+            EngineHost.Run(2.5f);
+            GameObject deer = null;
+            EngineHost.BuildScene(() =>
+            {
+                deer = Scenes.Make("MDeer");
+                deer.transform.position = how == "predator" ? manager.enemies[0].transform.position : new Vector3(0f, 1f, 10f);
+                deer.AddComponent<Animation>();
+                deer.AddComponent<NavMeshAgent>();
+                var flight = deer.AddComponent<Deer_AI>();
+                flight.Run_anim = new[] { "run" };
+                flight.enabled = how == "escaped";
+                var hit = Scenes.Make("DeerBody", deer.transform, true, "MDeer").AddComponent<MDEER_HIT>();
+                hit.gameObject.AddComponent<MDEERKilledByAnimal>();
+                hit.GetComponent<CapsuleCollider>().isTrigger = true;
+                var run = Scenes.Make("RunAwayDestination").transform;
+                Scenes.Make("Forest", run, true, "Forest_Desination").transform.position = new Vector3(0f, 1f, 20f);
+            });
+            EngineHost.Frame();
+            if (how == "shot")
+            {
+                gun.transform.LookAt(deer.transform.position);
+                gun.Shoot();
+            }
+            EngineHost.Run(1.5f);
+
+            Assert.Equal(reason, manager.gameLostReason);
+            Assert.Equal(reason.ToString(), PlayerPrefs.GetString("GameLostReason"));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void PauseResumeMusicSettingsShopRestartAndMainMenu()
+        {
+            StartMission(2);
+            PlayerPrefs.SetString("MusicOff", "true");
+            Input.Press(KeyCode.Escape);
+            EngineHost.Run(0.1f);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(manager.pause_screen.activeSelf);
+            Assert.False(manager.btn_pause.activeSelf);
+            Assert.True(manager.Music[1].activeSelf);
+            Assert.False(manager.enemies[0].GetComponent<Animation>().enabled);
+
+            manager.OFFMusic();
+            Assert.Equal("false", PlayerPrefs.GetString("MusicOff"));
+            Assert.True(manager.Music[0].activeSelf);
+            manager.Onclick_resume();
+            EngineHost.Frame();
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(manager.pause_screen.activeSelf);
+            Assert.True(manager.enemies[0].GetComponent<Animation>().enabled);
+
+            manager.OnClickSetting();
+            Assert.True(manager.Settingpanel.activeSelf);
+            manager.ShopimGamePlay();
+            EngineHost.Frame();
+            Assert.True(manager.shopWindow.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            manager.OnShopBack();
+            Assert.False(manager.shopWindow.activeSelf);
+
+            manager.Onclick_Restart();
+            EngineHost.Frame();
+            Assert.Equal(2, Scene());
+            Assert.NotSame(manager, MissionManager.Instance);
+            Assert.Equal(1f, Time.timeScale);
+            MissionManager.Instance.Onclick_Mainmenu();
+            EngineHost.Frame();
+            Assert.Equal(Scenes.MainMenu, Scene());
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheShieldFollowsTheRewardedAdWithFourSecondsOfSlowMotion()
+        {
+            StartMission(2);
+            EngineHost.Run(1f);
+            manager.SheildOnRewardedVedioAds();
+            Assert.False(manager.btn_Shield.activeSelf);
+            EngineHost.Run(0.1f);
+            Assert.True(manager.btn_Shield.activeSelf);
+            Assert.False(manager.Btn_Shieldrewarded.activeSelf);
+            Assert.Equal(SharedPreferences.Reset_RewaredStatus, PlayerPrefs.GetString(SharedPreferences.RewaredStatus));
+
+            manager.Onclick_resume();
+            manager.SheildOn();
+            EngineHost.Run(0.1f);
+            Assert.True(manager.sheild.activeSelf);
+            Assert.False(manager.btn_Shield.activeSelf);
+            Assert.Equal(0.25f, Time.timeScale);
+            EngineHost.Run(15.7f);
+            Assert.Equal(0.25f, Time.timeScale);
+            EngineHost.Run(0.4f);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(manager.sheild.activeSelf);
+            Assert.True(manager.Btn_Shieldrewarded.activeSelf);
+            Assert.Equal("false", PlayerPrefs.GetString(SharedPreferences.Shieldenabled));
+            Assert.Empty(EngineHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheTutorialShowsItsStepsAndTheHitAndMissMessages()
+        {
+            StartMission(2, level: 1, nextMission: 1);
+            var tutorial = Find<TutorialController>();
+            Assert.True(tutorial.btnSkip.activeSelf);
+            EngineHost.Run(2f);
+            Assert.True(tutorial.JStickBtn.activeSelf);
+            Assert.True(manager.enemies.All(e => e.GetComponent<NavMeshAgent>().isStopped));
+            EngineHost.Run(4f);
+            Assert.True(tutorial.AimBtn.activeSelf);
+            EngineHost.Run(3f);
+            Assert.True(tutorial.FireBtn.activeSelf);
+            EngineHost.Run(3f);
+            Assert.True(tutorial.Sheild.activeSelf);
+            EngineHost.Run(3f);
+            Assert.True(tutorial.enemy.activeSelf);
+            EngineHost.Run(6f);
+            Assert.True(tutorial.ready.activeSelf);
+            Assert.True(tutorial.gameStart);
+            ShootSky();
+            Assert.True(tutorial.shotMissed.activeSelf);
+            ShootDown(manager.enemies[0]);
+            Assert.True(tutorial.enemyHit.activeSelf);
+            EngineHost.Run(5f);
+            Assert.False(tutorial.ready.activeSelf);
+            Assert.False(tutorial.enemyHit.activeSelf);
+            Assert.True(manager.player.GetComponent<FPSInputControllerMobile>().enabled);
+            Assert.Empty(EngineHost.Exceptions);
+        }
     }
 }
