@@ -4,14 +4,14 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The mission round (scenes 2-6): MissionManager and what it rests on.</summary>
-    public class MissionTests : HostTest
+    /// <summary>Opens mission scenes and plays them as the player does.</summary>
+    public abstract class MissionTest : HostTest
     {
-        MissionManager manager;
-        GunHanddle gun;
+        protected MissionManager manager;
+        protected GunHanddle gun;
 
         /// <summary>Opens a mission scene as the level screen does: level 2 and on skip the tutorial.</summary>
-        void StartMission(int scene, int level = 2, int nextMission = 2)
+        protected void StartMission(int scene, int level = 2, int nextMission = 2)
         {
             Random.InitState(7);
             PlayerPrefs.SetInt("ButtonNumber", level);
@@ -22,7 +22,7 @@ namespace Game.Tests
         }
 
         /// <summary>Aims the gun at the shark's body centre (its head is in front) and fires until it dies.</summary>
-        void ShootDown(GameObject shark)
+        protected void ShootDown(GameObject shark)
         {
             for (int i = 0; i < 10 && shark != null; i++)
             {
@@ -32,7 +32,7 @@ namespace Game.Tests
             }
         }
 
-        void ShootSky()
+        protected void ShootSky()
         {
             gun.transform.LookAt(gun.transform.position + Vector3.up);
             gun.Shoot();
@@ -40,9 +40,13 @@ namespace Game.Tests
         }
 
 #pragma warning disable CS0618
-        static int Scene() { return Application.loadedLevel; }
+        protected static int Scene() { return Application.loadedLevel; }
 #pragma warning restore CS0618
+    }
 
+    /// <summary>The mission round (scenes 2-6): MissionManager and what it rests on.</summary>
+    public class MissionTests : MissionTest
+    {
         [Fact]
         public void MissionStartsFromMissionData()
         {
