@@ -290,5 +290,65 @@ namespace Game.Tests
             Assert.True(manager.player.GetComponent<FPSInputControllerMobile>().enabled);
             Assert.Empty(EngineHost.Exceptions);
         }
+
+        [Fact]
+        public void ScrollbarZoomingShowsItsSliderWhileZoomingAndDoZoomSetsTheView()
+        {
+            StartMission(2);
+            var zooming = Find<ScrollbarZooming>();
+            var camera = Camera.main;
+            Assert.False(zooming.slider.activeSelf);
+            Assert.Equal(60f, camera.fieldOfView);
+
+            gun.Zoom();
+            EngineHost.Frame();
+            Assert.True(zooming.slider.activeSelf);
+            Assert.True(zooming.zoomingCrosshair.activeSelf);
+            Assert.Equal(40f, camera.fieldOfView);
+            zooming.slider.GetComponent<UnityEngine.UI.Slider>().value = 2.9f;
+            zooming.DoZoom();
+            EngineHost.Frame();
+            Assert.Equal(2, gun.CurrentGun.IndexZoom);
+            Assert.Equal(20f, camera.fieldOfView);
+
+            gun.Zoom();
+            EngineHost.Frame();
+            Assert.False(zooming.slider.activeSelf);
+            Assert.False(zooming.zoomingCrosshair.activeSelf);
+            Assert.Equal(60f, camera.fieldOfView);
+        }
+
+        [Fact]
+        public void WindManagerHandsTheGunAnOffsetThatMovesTheShot()
+        {
+            WindManager.distanceScaleFactor = 50;
+            try
+            {
+                StartMission(2);
+                DamageManager straight = null, drifted = null;
+                EngineHost.BuildScene(() =>
+                {
+                    straight = Target(new Vector3(0f, 1f, 20f));
+                    drifted = Target(new Vector3(-1.54f, 1f, 20f));
+                });
+                EngineHost.Frame();
+                var wind = Find<WindManager>();
+                Assert.Equal("Wind Speed : 1 MPH", wind.WindSpeedText.text);
+                Assert.Equal(270f, wind.compassNeedle.GetComponent<RectTransform>().localEulerAngles.z, 1);
+
+                gun.Shoot();
+                Assert.Equal(100, straight.HP);
+                Assert.Equal(50, drifted.HP);
+            }
+            finally { WindManager.distanceScaleFactor = 0; }
+        }
+
+        static DamageManager Target(Vector3 position)
+        {
+            var target = Scenes.Make("Target");
+            target.transform.position = position;
+            Scenes.Make("Hit", target.transform).AddComponent<MDEER_HIT>().GetComponent<CapsuleCollider>().radius = 0.25f;
+            return target.AddComponent<DamageManager>();
+        }
     }
 }
