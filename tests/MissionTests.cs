@@ -350,5 +350,156 @@ namespace Game.Tests
             Scenes.Make("Hit", target.transform).AddComponent<MDEER_HIT>().GetComponent<CapsuleCollider>().radius = 0.25f;
             return target.AddComponent<DamageManager>();
         }
+
+        /// <summary>Opens the scene that holds the condition; HeartShot is set on scene 2's MissionData before Start.</summary>
+        void StartCondition(MissionData.GameOverCondition condition)
+        {
+            int index = System.Array.IndexOf(Scenes.Missions, condition);
+            Random.InitState(7);
+            PlayerPrefs.SetInt("ButtonNumber", 2);
+            PlayerPrefs.SetInt("NextMissionNum", 2);
+            EngineHost.LoadScene(index < 0 ? 2 : index + 2);
+            MissionData.Instance.gameOverCondition = condition;
+            EngineHost.Frame();
+            manager = MissionManager.Instance;
+            EngineHost.Run(2.5f);
+        }
+
+        [Theory]
+        [InlineData(MissionData.GameOverCondition.DefendYourMDeer, 0, 0, true, null)]
+        [InlineData(MissionData.GameOverCondition.DefendYourMDeer, 1, 0, false, "NotEnoughHeadShot")]
+        [InlineData(MissionData.GameOverCondition.HeadShot, 0, 0, true, null)]
+        [InlineData(MissionData.GameOverCondition.HeadShot, 1, 0, false, "NotEnoughHeadShot")]
+        [InlineData(MissionData.GameOverCondition.HeartShot, 0, 0, true, null)]
+        [InlineData(MissionData.GameOverCondition.HeartShot, 1, 0, false, "NotEnoughHeartShot")]
+        [InlineData(MissionData.GameOverCondition.DontLettargetToPass, 0, 1, true, null)]
+        [InlineData(MissionData.GameOverCondition.DontLettargetToPass, 0, 2, false, "TargetsEscaped")]
+        [InlineData(MissionData.GameOverCondition.DontLettargetToPass, 1, 0, false, "TargetsEscaped")]
+        [InlineData(MissionData.GameOverCondition.Dont_Miss_3_Shot, 0, 2, true, null)]
+        [InlineData(MissionData.GameOverCondition.Dont_Miss_3_Shot, 0, 3, false, "YouMissed_3_Shot")]
+        [InlineData(MissionData.GameOverCondition.Dont_Miss_3_C_Shot, 0, 2, true, null)]
+        [InlineData(MissionData.GameOverCondition.Dont_Miss_3_C_Shot, 0, 3, false, "YouMissed_3_C_Shot")]
+        public void GameOverDecidesByTheCondition(MissionData.GameOverCondition condition, int targetsLeft, int faults, bool won, string reason)
+        {
+            StartCondition(condition);
+            manager.targetHunt = targetsLeft;
+            manager.targerEscaped = manager.shotMissed = manager.C_shotMissed = faults;
+            manager.Gameover();
+
+            Assert.Equal(won ? MissionManager.GameoverTag.YouWon : MissionManager.GameoverTag.YouLost, manager.gameoverTag);
+            Assert.Equal(won ? 1 : 0, PlayerPrefs.GetInt("didUserWin"));
+            Assert.Equal(won ? "" : reason, PlayerPrefs.GetString("GameLostReason"));
+            Assert.Equal(won, manager.gameWonImage.gameObject.activeSelf);
+            Assert.Equal(!won, manager.gameLostImage.gameObject.activeSelf);
+            Assert.Equal(3 - targetsLeft, PlayerPrefs.GetInt("TargetsKilled"));
+            Assert.Equal(1, PlayerPrefs.GetInt(SharedPreferences.GameOverCounter));
+        }
+
+        [Theory]
+        [InlineData(MissionData.GameOverCondition.DefendYourMDeer, false, false, 1, 25)]
+        [InlineData(MissionData.GameOverCondition.HeadShot, false, false, 0, 0)]
+        [InlineData(MissionData.GameOverCondition.HeadShot, true, false, 1, 25)]
+        [InlineData(MissionData.GameOverCondition.HeartShot, true, false, 0, 0)]
+        [InlineData(MissionData.GameOverCondition.HeartShot, false, true, 1, 0)]
+        public void OnlyTheHitsTheConditionAsksForCount(MissionData.GameOverCondition condition, bool head, bool heart, int counted, int coins)
+        {
+            StartCondition(condition);
+            manager.C_shotMissed = 2;
+            var shark = manager.enemies[0];
+            manager.EnemyGotShot(shark, head, heart);
+
+            Assert.Equal(3 - counted, manager.targetHunt);
+            Assert.Equal(counted + "/3", manager.missionTargetsText.text);
+            Assert.Equal(coins, PlayerPrefs.GetInt(SharedPreferences.CoinsCurrency));
+            Assert.Equal(coins.ToString(), manager.coinsCurrencyText.text);
+            Assert.DoesNotContain(shark, manager.enemies);
+            Assert.Equal(0, manager.C_shotMissed);
+        }
+
+        [Theory]
+        [InlineData(2, 2, 3, 1000, "false", true)]
+        [InlineData(2, 4, 4, 500, "true", true)]
+        [InlineData(1, 1, 2, 1000, "false", false)]
+        public void AFirstWinMovesTheLevelMapOnAndAReplayDoesNot(int level, int nextMission, int nextAfter, int earned, string againWin, bool wonImage)
+        {
+            StartMission(2, level, nextMission);
+            PlayerPrefs.SetInt(SharedPreferences.CoinsCurrency, 200);
+            manager.targetHunt = 1;
+            manager.EnemyGotShot(manager.enemies[0], false, false);
+
+            Assert.Equal(MissionManager.GameoverTag.YouWon, manager.gameoverTag);
+            Assert.Equal(200 + SharedPreferences.CoinsOnEnemeyCount + SharedPreferences.ThisMissionWinsCoins, PlayerPrefs.GetInt(SharedPreferences.CoinsCurrency));
+            Assert.Equal(nextAfter, PlayerPrefs.GetInt("NextMissionNum"));
+            Assert.Equal(earned, PlayerPrefs.GetInt(SharedPreferences.EarnedCoinsInThisMission));
+            Assert.Equal(againWin, PlayerPrefs.GetString("didUserAgainWin"));
+            Assert.Equal(againWin == "true" ? level + 1 : 0, PlayerPrefs.GetInt("NextMissionFromCompleted"));
+            Assert.Equal(wonImage, manager.gameWonImage.gameObject.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(true, true, true, true, true, MissionManager.GameLostReason.YouKilled)]
+        [InlineData(false, true, true, true, true, MissionManager.GameLostReason.MDeer_Killed_by_you)]
+        [InlineData(false, false, true, true, true, MissionManager.GameLostReason.DeerKilledByAnimnal)]
+        [InlineData(false, false, false, true, true, MissionManager.GameLostReason.MDeerEscaped)]
+        [InlineData(false, false, false, false, true, MissionManager.GameLostReason.TimeOver)]
+        public void TheFirstLostReasonThatUpdateChecksDecides(bool playerLose, bool deerShot, bool deerKilled, bool deerEscaped, bool timeOver, MissionManager.GameLostReason reason)
+        {
+            StartMission(2);
+            EngineHost.Run(2.5f);
+            if (playerLose) PlayerPrefs.SetString("PLAYER_LOSE", "YES");
+            manager.MDeer_DIE = deerShot;
+            manager.MDeer_KilledByEnemy = deerKilled;
+            manager.MDeer_Escaped = deerEscaped;
+            if (timeOver) manager.missionTime = 0f;
+            EngineHost.Run(0.5f);
+
+            Assert.Equal(reason, manager.gameLostReason);
+            Assert.Equal(reason.ToString(), PlayerPrefs.GetString("GameLostReason"));
+            Assert.Equal(1, PlayerPrefs.GetInt(SharedPreferences.GameOverCounter));
+        }
+
+        [Theory]
+        [InlineData(5, "MMHM", MissionManager.GameLostReason.YouMissed_3_Shot)]
+        [InlineData(6, "MMHM", null)]
+        [InlineData(6, "MMM", MissionManager.GameLostReason.YouMissed_3_C_Shot)]
+        [InlineData(2, "MMMM", null)]
+        public void MissesCountByTheCondition(int scene, string shots, MissionManager.GameLostReason? reason)
+        {
+            StartMission(scene);
+            EngineHost.Run(2.5f);
+            foreach (char shot in shots)
+                if (shot == 'M') ShootSky(); else ShootDown(manager.enemies[0]);
+
+            Assert.Equal(reason.HasValue ? MissionManager.GameoverTag.YouLost : MissionManager.GameoverTag.None, manager.gameoverTag);
+            if (reason.HasValue) Assert.Equal(reason.Value, manager.gameLostReason);
+        }
+
+        [Fact]
+        public void PauseOverridesTheShieldSlowMotionAndTheCountdownHoldsMeanwhile()
+        {
+            StartMission(2);
+            EngineHost.Run(4.5f);
+            manager.SheildOn();
+            EngineHost.Run(0.1f);
+            float left = manager.missionTime;
+            EngineHost.Run(2f);
+            Assert.Equal(0.25f, Time.timeScale);
+            Assert.Equal(left, manager.missionTime);
+
+            manager.Onclick_pause();
+            EngineHost.Frame();
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(manager.pause_screen.activeSelf);
+            EngineHost.Run(20f);
+            Assert.True(manager.sheild.activeSelf);
+            Assert.Equal(left, manager.missionTime);
+
+            manager.Onclick_resume();
+            EngineHost.Run(0.1f);
+            Assert.Equal(0.25f, Time.timeScale);
+            EngineHost.Run(14f);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(manager.sheild.activeSelf);
+        }
     }
 }

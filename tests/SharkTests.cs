@@ -83,5 +83,50 @@ namespace Game.Tests
             Assert.Equal("NO", PlayerPrefs.GetString("PLAYER_LOSE"));
             Assert.False(manager.gameOver);
         }
+
+        [Theory]
+        [InlineData(2, 2)]
+        [InlineData(3, 3)]
+        [InlineData(4, 3)]
+        [InlineData(5, 2)]
+        [InlineData(6, 2)]
+        public void TheMissionPicksDistinctSpawnersEachMakingOneShark(int scene, int count)
+        {
+            PlayerPrefs.SetInt("ButtonNumber", 2);
+            PlayerPrefs.SetInt("NextMissionNum", 2);
+            for (int seed = 1; seed <= 10; seed++)
+            {
+                Random.InitState(seed);
+                Load(scene);
+                manager = MissionManager.Instance;
+
+                Assert.Equal(count, manager.activeSpawners.Distinct().Count());
+                Assert.Equal(count, manager.enemies.Count);
+                Assert.Equal(manager.activeSpawners.Select(s => s.transform.position).OrderBy(p => p.x),
+                    manager.enemies.Select(e => e.transform.position).OrderBy(p => p.x));
+            }
+        }
+
+        [Fact]
+        public void ASpawnerKeepsToMaxObjectAndSpawnsOnlyWhenAsked()
+        {
+            StartMission(2);
+            var spawner = manager.activeSpawners[0];
+            spawner.SpawnEnemy();
+            Assert.Equal(2, manager.enemies.Count);
+
+            spawner.MaxObject = 2;
+            spawner.SpawnEnemy();
+            spawner.SpawnEnemy();
+            Assert.Equal(3, manager.enemies.Count);
+
+            spawner.doSpawning = false;
+            ShootDown(manager.enemies[0]);
+            spawner.SpawnEnemy();
+            Assert.Equal(2, manager.enemies.Count);
+            spawner.doSpawning = true;
+            spawner.SpawnEnemy();
+            Assert.Equal(3, manager.enemies.Count);
+        }
     }
 }
