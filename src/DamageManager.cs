@@ -19,13 +19,9 @@ public class DamageManager : MonoBehaviour
         isDead = true;
         MissionManager.Instance.EnemyGotShot(gameObject, suffix == 1, suffix == 2);
 
-        GameObject tutorialManager = GameObject.Find("TutorialManager");
-        if (tutorialManager != null)
-        {
-            TutorialController tutorial = tutorialManager.GetComponent<TutorialController>();
-            if (tutorial != null && tutorial.isTutorialActive)
-                tutorial.EnemyGotShot();
-        }
+        TutorialController tutorial = FindObjectOfType<TutorialController>();
+        if (tutorial != null && tutorial.isTutorialActive)
+            tutorial.EnemyGotShot();
 
         Destroy(gameObject);
     }

@@ -72,12 +72,8 @@ public class GunHanddle : MonoBehaviour
         MissionManager.Instance.ShotMissed();
         MissionManager.Instance.Consective_ShotMissed();
 
-        GameObject tutorialManager = GameObject.Find("TutorialManager");
-        if (tutorialManager != null)
-        {
-            TutorialController tutorial = tutorialManager.GetComponent<TutorialController>();
-            if (tutorial != null && tutorial.isTutorialActive)
-                tutorial.ShotMissed();
-        }
+        TutorialController tutorial = FindObjectOfType<TutorialController>();
+        if (tutorial != null && tutorial.isTutorialActive)
+            tutorial.ShotMissed();
     }
 }

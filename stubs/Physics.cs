@@ -92,7 +92,8 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static IEnumerable<Collider> Colliders()
+        /// <summary>The enabled colliders on active objects of the scene.</summary>
+        internal static IEnumerable<Collider> Colliders()
         {
             return EngineHost.SceneObjects().Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed);
