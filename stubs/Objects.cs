@@ -42,10 +42,6 @@ namespace UnityEngine
             if (!IsGone(obj)) EngineHost.QueueDestroy(obj, Time.time + t);
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, null); }
-
-        public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, null); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)EngineHost.Clone(original, position, rotation);
@@ -83,8 +79,6 @@ namespace UnityEngine
         Transform ownTransform;
 
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -152,8 +146,6 @@ namespace UnityEngine
             if (value) EngineHost.AwakeHierarchy(this);
             else EngineHost.StopCoroutinesUnder(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
@@ -244,13 +236,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return ownerObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return ownerObject.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return ownerObject.GetComponents<T>(); }
-
         public T[] GetComponentsInChildren<T>() { return ownerObject.GetComponentsInChildren<T>(); }
-
-        public void SendMessage(string methodName) { ownerObject.SendMessage(methodName); }
     }
 
     public class Behaviour : Component
@@ -259,7 +245,6 @@ namespace UnityEngine
 
         public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 
-        public bool isActiveAndEnabled { get { return isEnabled && ownerObject.activeInHierarchy; } }
     }
 
     public sealed class Coroutine
@@ -305,11 +290,6 @@ namespace UnityEngine
         {
             foreach (var co in EngineHost.coroutines.Where(c => c.owner == (object)this && c.routine == routine))
                 co.done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (var co in EngineHost.coroutines.Where(c => c.owner == (object)this)) co.done = true;
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

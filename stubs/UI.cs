@@ -42,8 +42,6 @@ namespace UnityEngine
 
         internal static void BeginPass() { clicked = false; }
 
-        internal static void EndPass() { }
-
         internal static void Reset()
         {
             clicks.Clear();
@@ -72,7 +70,6 @@ namespace UnityEngine.UI
 
     public sealed class Slider : Behaviour
     {
-        public float minValue;
         public float maxValue = 1f;
         public float value;
     }
