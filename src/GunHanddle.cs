@@ -32,8 +32,6 @@ public class GunHanddle : MonoBehaviour
     {
         if (CurrentGun.Zooming)
             Camera.main.fieldOfView = CurrentGun.ZoomFOVLists[CurrentGun.IndexZoom];
-        else
-            Camera.main.fieldOfView = normalFOV;
     }
 
     // The wind offset, in screen pixels.
@@ -46,6 +44,8 @@ public class GunHanddle : MonoBehaviour
     public void Zoom()
     {
         CurrentGun.Zooming = !CurrentGun.Zooming;
+        if (!CurrentGun.Zooming)
+            Camera.main.fieldOfView = normalFOV;
     }
 
     // The fire button.

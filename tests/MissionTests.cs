@@ -292,6 +292,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTutorialsLookAtStepNarrowsTheView()
+        {
+            StartMission(2, level: 1, nextMission: 1);
+            var tutorial = Find<TutorialController>();
+            EngineHost.Run(14f);
+            float before = Camera.main.fieldOfView;
+            EngineHost.Run(5f);
+            Assert.False(tutorial.enemy.activeSelf);
+            // LookAtEnemy runs on every frame of the step, 5 degrees each time.
+            Assert.True(Camera.main.fieldOfView <= before - 5f);
+        }
+
+        [Fact]
         public void ScrollbarZoomingShowsItsSliderWhileZoomingAndDoZoomSetsTheView()
         {
             StartMission(2);
