@@ -273,8 +273,7 @@ public static class Scenes
         var ui = Make("Canvas").transform;
         var zooming = camera.AddComponent<ScrollbarZooming>();
         zooming.slider = Make("ZoomSlider", ui);
-        var slider = zooming.slider.AddComponent<Slider>();
-        slider.maxValue = 3f;
+        zooming.slider.AddComponent<Slider>();
         zooming.zoomingCrosshair = Make("ZoomingCrosshair", ui);
         zooming.ZoomingSound = new AudioClip("zoom");
         var wind = camera.AddComponent<WindManager>();

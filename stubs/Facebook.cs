@@ -43,7 +43,7 @@ namespace Facebook.Unity
     {
         public static string AppId = "";
 
-        /// <summary>The app events logged, as name, value and parameters.</summary>
+        /// <summary>The app events logged, as name and parameters.</summary>
         public static readonly List<KeyValuePair<string, Dictionary<string, object>>> LoggedEvents =
             new List<KeyValuePair<string, Dictionary<string, object>>>();
 

@@ -58,17 +58,9 @@ namespace UnityEngine
 
         public string playing { get; private set; }
 
-        public bool Play() { return clip != null && Play(clip.name); }
-
-        public bool Play(string animation)
-        {
-            playing = animation;
-            return true;
-        }
+        public void Play(string animation) { playing = animation; }
 
         public void CrossFade(string animation) { Play(animation); }
-
-        public bool IsPlaying(string animation) { return enabled && playing == animation; }
     }
 
     public struct AnimatorClipInfo
@@ -111,13 +103,10 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool mute;
 
-        /// <summary>The clips played, in order (nothing is heard here).</summary>
-        public readonly List<AudioClip> played = new List<AudioClip>();
-
-        public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+        /// <summary>Nothing is heard here.</summary>
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public sealed class ParticleSystem : Component
@@ -132,8 +121,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material ownMaterial;
-
-        public bool enabled = true;
 
         public Material[] sharedMaterials = new Material[0];
 

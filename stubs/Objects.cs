@@ -47,11 +47,6 @@ namespace UnityEngine
             return (T)EngineHost.Clone(original, position, rotation);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return EngineHost.Clone(original, position, rotation);
-        }
-
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -232,7 +227,7 @@ namespace UnityEngine
 
         public override string name { get { return ownerObject.name; } set { ownerObject.name = value; } }
 
-        public string tag { get { return ownerObject.tag; } set { ownerObject.tag = value; } }
+        public string tag { get { return ownerObject.tag; } }
 
         public T GetComponent<T>() { return ownerObject.GetComponent<T>(); }
 
@@ -249,7 +244,6 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly IEnumerator routine;
         internal readonly MonoBehaviour owner;
         internal object waitingFor;
@@ -259,7 +253,6 @@ namespace UnityEngine
         {
             this.owner = owner;
             this.routine = routine;
-            stack.Push(routine);
         }
     }
 
@@ -302,9 +295,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute

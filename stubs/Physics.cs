@@ -61,9 +61,8 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity = Vector3.zero;
-        public float mass = 1f;
 
-        public void AddForce(Vector3 force) { velocity += force / mass; }
+        public void AddForce(Vector3 force) { velocity += force; }
     }
 
     public struct RaycastHit
@@ -71,8 +70,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
 
         public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
@@ -83,11 +80,7 @@ namespace UnityEngine
 
         internal Collision(Collider other) { this.other = other; }
 
-        public Collider collider { get { return other; } }
-
         public GameObject gameObject { get { return other.gameObject; } }
-
-        public Transform transform { get { return other.transform; } }
     }
 
     public static class Physics
@@ -149,11 +142,7 @@ namespace UnityEngine
             set { target = value; }
         }
 
-        public bool SetDestination(Vector3 target)
-        {
-            destination = target;
-            return true;
-        }
+        public void SetDestination(Vector3 target) { destination = target; }
 
         [System.Obsolete("use isStopped")]
         public void Stop() { isStopped = true; }

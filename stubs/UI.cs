@@ -70,7 +70,6 @@ namespace UnityEngine.UI
 
     public sealed class Slider : Behaviour
     {
-        public float maxValue = 1f;
         public float value;
     }
 }

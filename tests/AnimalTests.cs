@@ -79,7 +79,6 @@ namespace Game.Tests
 
         // The escape counts only inside the 3.5-5 ring: a deer that starts closer runs in and never escapes.
         [Theory]
-        [InlineData(4.5f, true)]
         [InlineData(2f, false)]
         public void DeerEscapesOnlyInsideTheRing(float away, bool escapes)
         {

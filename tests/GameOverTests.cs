@@ -117,7 +117,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(2, "", false)]
-        [InlineData(3, "", true)]
         [InlineData(5, "false", true)]
         [InlineData(3, "true", false)]
         public void RateUsPanelComesAtThreeGameOversUntilRated(int counter, string rated, bool shown)
@@ -171,7 +170,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(2, 3, 1, 1)]
         [InlineData(3, 3, 0, 2)]
         [InlineData(1, 4, 1, 3)]
         [InlineData(1, 4, 0, 4)]

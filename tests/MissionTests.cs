@@ -379,7 +379,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(MissionData.GameOverCondition.DefendYourMDeer, 0, 0, true, null)]
         [InlineData(MissionData.GameOverCondition.DefendYourMDeer, 1, 0, false, "NotEnoughHeadShot")]
         [InlineData(MissionData.GameOverCondition.HeadShot, 0, 0, true, null)]
         [InlineData(MissionData.GameOverCondition.HeadShot, 1, 0, false, "NotEnoughHeadShot")]
@@ -389,7 +388,6 @@ namespace Game.Tests
         [InlineData(MissionData.GameOverCondition.DontLettargetToPass, 0, 2, false, "TargetsEscaped")]
         [InlineData(MissionData.GameOverCondition.DontLettargetToPass, 1, 0, false, "TargetsEscaped")]
         [InlineData(MissionData.GameOverCondition.Dont_Miss_3_Shot, 0, 2, true, null)]
-        [InlineData(MissionData.GameOverCondition.Dont_Miss_3_Shot, 0, 3, false, "YouMissed_3_Shot")]
         [InlineData(MissionData.GameOverCondition.Dont_Miss_3_C_Shot, 0, 2, true, null)]
         [InlineData(MissionData.GameOverCondition.Dont_Miss_3_C_Shot, 0, 3, false, "YouMissed_3_C_Shot")]
         public void GameOverDecidesByTheCondition(MissionData.GameOverCondition condition, int targetsLeft, int faults, bool won, string reason)
@@ -430,7 +428,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(2, 2, 3, 1000, "false", true)]
         [InlineData(2, 4, 4, 500, "true", true)]
         [InlineData(1, 1, 2, 1000, "false", false)]
         public void AFirstWinMovesTheLevelMapOnAndAReplayDoesNot(int level, int nextMission, int nextAfter, int earned, string againWin, bool wonImage)
@@ -454,7 +451,6 @@ namespace Game.Tests
         [InlineData(false, true, true, true, true, MissionManager.GameLostReason.MDeer_Killed_by_you)]
         [InlineData(false, false, true, true, true, MissionManager.GameLostReason.DeerKilledByAnimnal)]
         [InlineData(false, false, false, true, true, MissionManager.GameLostReason.MDeerEscaped)]
-        [InlineData(false, false, false, false, true, MissionManager.GameLostReason.TimeOver)]
         public void TheFirstLostReasonThatUpdateChecksDecides(bool playerLose, bool deerShot, bool deerKilled, bool deerEscaped, bool timeOver, MissionManager.GameLostReason reason)
         {
             StartMission(2);

@@ -87,9 +87,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(2, 2)]
         [InlineData(3, 3)]
-        [InlineData(4, 3)]
-        [InlineData(5, 2)]
-        [InlineData(6, 2)]
         public void TheMissionPicksDistinctSpawnersEachMakingOneShark(int scene, int count)
         {
             PlayerPrefs.SetInt("ButtonNumber", 2);

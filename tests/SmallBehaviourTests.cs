@@ -306,7 +306,7 @@ namespace Game.Tests
             Assert.True(scene.bullHigh.activeSelf);
 
             Click("Next material");
-            Assert.All(bulls, b => Assert.Equal("White", b.transform.FindChild("bull").GetComponent<Renderer>().material.name));
+            Assert.All(bulls, b => Assert.Equal("White", b.transform.Find("bull").GetComponent<Renderer>().material.name));
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -321,7 +321,7 @@ namespace Game.Tests
             var scene = Bulls();
             for (int i = 0; i < clicks; i++) Click(button);
 
-            var skin = scene.bullHigh.transform.FindChild("bull").GetComponent<Renderer>().sharedMaterial;
+            var skin = scene.bullHigh.transform.Find("bull").GetComponent<Renderer>().sharedMaterial;
             Assert.Equal(shown, button.EndsWith("material") ? skin.name : scene.animationText.text);
         }
 
