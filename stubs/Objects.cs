@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)EngineHost.Clone(original, position, rotation);
+            return (T)(Object)EngineHost.Clone((GameObject)(Object)original, position, rotation);
         }
 
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -69,26 +69,17 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool inScene;
         bool selfActive = true;
         Transform ownTransform;
 
         public string tag = "Untagged";
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             ownTransform = new Transform();
             Attach(ownTransform);
             EngineHost.Register(this);
-            foreach (var type in components) AddComponent(type);
-        }
-
-        internal GameObject(string name, Transform transform)
-        {
-            this.name = name;
-            ownTransform = transform;
-            Attach(transform);
         }
 
         /// <summary>A UI object's RectTransform takes the place of its Transform.</summary>
@@ -201,9 +192,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method of that name, of any visibility, on every behaviour here.</summary>
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName)
         {
             bool received = false;
             foreach (var b in components.OfType<MonoBehaviour>().ToArray())
@@ -211,7 +200,7 @@ namespace UnityEngine
                 var m = EngineHost.FindMethod(b.GetType(), methodName);
                 if (m == null) continue;
                 received = true;
-                m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
+                m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { null });
             }
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }

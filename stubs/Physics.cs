@@ -103,16 +103,11 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
-            var hits = RaycastAll(ray, maxDistance);
+            var hits = RaycastAll(new Ray(origin, direction), maxDistance);
             hitInfo = hits.OrderBy(h => h.distance).FirstOrDefault();
             return hits.Length > 0;
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
         }
 
         /// <summary>One frame of motion: rigidbodies by their velocity, agents toward their destinations.</summary>
