@@ -142,6 +142,9 @@ public class TutorialController : MonoBehaviour {
 	}
 
 	void LookAtEnemy(){
+		if (lookAtDone)
+			return;
+		lookAtDone = true;
 		myPlayer.transform.GetChild (0).transform.LookAt (temporaryEnemy.transform);
 		FPSCamera.fieldOfView -= 5.0f; 
 	}

@@ -300,8 +300,7 @@ namespace Game.Tests
             float before = Camera.main.fieldOfView;
             EngineHost.Run(5f);
             Assert.False(tutorial.enemy.activeSelf);
-            // LookAtEnemy runs on every frame of the step, 5 degrees each time.
-            Assert.True(Camera.main.fieldOfView <= before - 5f);
+            Assert.Equal(before - 5f, Camera.main.fieldOfView);
         }
 
         [Fact]
