@@ -255,6 +255,7 @@ public class DeerAnimator : MonoBehaviour
                 break;
             case "Jumping":
                 deer.SetBool("Jumping", SetTrue);
+                deer.SetBool("Attack", OtherAnimSetFalse);
                 deer.SetBool("Up", OtherAnimSetFalse);
                 deer.SetBool("Lay", OtherAnimSetFalse);
                 deer.SetBool("Galloping", OtherAnimSetFalse);
@@ -265,6 +266,7 @@ public class DeerAnimator : MonoBehaviour
                 deer.SetBool("Died", OtherAnimSetFalse);
                 break;
             case "Died":
+                deer.SetBool("Attack", OtherAnimSetFalse);
                 deer.SetBool("Up", OtherAnimSetFalse);
                 deer.SetBool("Lay", OtherAnimSetFalse);
                 deer.SetBool("Galloping", OtherAnimSetFalse);

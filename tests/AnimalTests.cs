@@ -429,6 +429,7 @@ namespace Game.Tests
         {
             string[] names = { "Walking", "Jumping", "Trotting", "Galloping", "Eating", "Lay", "Up", "Attack", "Died" };
             DeerAnimator deer = null;
+            Random.InitState(8); // picks "Attack" and later "Jumping", which must clear it
             EngineHost.BuildScene(() =>
             {
                 var root = Scenes.Make("Run away Destination").transform;
