@@ -114,6 +114,7 @@ public class TutorialController : MonoBehaviour {
 		JStickBtn.SetActive (false);
 		AimBtn.SetActive (false);
 		FireBtn.SetActive (false);
+		Sheild.SetActive (false);
 		ready.SetActive (false);
 		enemy.SetActive (false);
 		canTouch = true;
