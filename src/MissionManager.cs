@@ -579,7 +579,7 @@ public class MissionManager : MonoBehaviour {
             shotMissed += 1;
             // Reaching the limit ends the mission. Gameover then decides a loss, because
             // shotMissed is no longer below maxShotMissed.
-            if (shotMissed >= maxShotMissed)
+            if (shotMissed >= maxShotMissed && !gameOver)
             {
                 Gameover();
             }
@@ -592,7 +592,7 @@ public class MissionManager : MonoBehaviour {
         {
             // The streak is reset to 0 by any hit in EnemyGotShot.
             C_shotMissed += 1;
-            if (C_shotMissed >= max_C_ShotMissed)
+            if (C_shotMissed >= max_C_ShotMissed && !gameOver)
             {
                 Gameover();
             }
@@ -682,7 +682,7 @@ public class MissionManager : MonoBehaviour {
 			My_audiosource.PlayOneShot(Boatcracking);
 		}
 
-        if (PlayerPrefs.GetString("PLAYER_LOSE") == "YES")
+        if (!gameOver && PlayerPrefs.GetString("PLAYER_LOSE") == "YES")
         {
             Blood_on_Screen.SetActive(true);
             PlayerPrefs.SetString("PLAYER_LOSE", "NO");
@@ -788,6 +788,8 @@ public class MissionManager : MonoBehaviour {
                 if (PlayerPrefs.GetInt("missionTimeOver", 0) == 0)
                 {
                     PlayerPrefs.SetInt("missionTimeOver", 1);
+                    gameoverTag = GameoverTag.YouLost;
+                    gameLostReason = GameLostReason.TimeOver;
                     Gameover();
                 }
 
@@ -922,7 +924,7 @@ public class MissionManager : MonoBehaviour {
 
         missionTargetsText.text = Mathf.Abs((targetHunt - MissionData.Instance.targetHunt)) + "/" + MissionData.Instance.targetHunt;
 
-        if (targetHunt <= 0)
+        if (targetHunt <= 0 && !gameOver)
         {
             Gameover();
         }
@@ -931,6 +933,7 @@ public class MissionManager : MonoBehaviour {
 
     public void Gameover()
     {
+        gameOver = true;
         player.GetComponent<FPSController>().enabled = false;
 
         // Update may already have set the tag and reason for a death, an escape or a time-out.
@@ -950,7 +953,7 @@ public class MissionManager : MonoBehaviour {
                     else
                     {
                         gameoverTag = GameoverTag.YouLost;
-                        gameLostReason = GameLostReason.NotEnoughHeadShot;
+                        gameLostReason = GameLostReason.TargetsNotKilled;
                     }
                     break;
                 case MissionData.GameOverCondition.HeadShot:

@@ -124,8 +124,27 @@ namespace Game.Tests
             Assert.Equal(MissionManager.GameoverTag.YouLost, manager.gameoverTag);
             Assert.Equal(MissionManager.GameLostReason.TimeOver, manager.gameLostReason);
             Assert.Equal("TimeOver", PlayerPrefs.GetString("GameLostReason"));
+            Assert.Equal(1, PlayerPrefs.GetInt(SharedPreferences.GameOverCounter));
             EngineHost.Run(4f);
             Assert.Equal(Scenes.GameOver, Scene());
+        }
+
+        [Fact]
+        public void AWonMissionStaysWonUntilTheGameOverSceneLoads()
+        {
+            StartMission(2);
+            EngineHost.Run(2.5f);
+            manager.targetHunt = 1;
+            manager.missionTime = 1f;
+            manager.EnemyGotShot(manager.enemies[0], false, false);
+            manager.EnemyGotShot(manager.enemies[0], false, false);
+            PlayerPrefs.SetString("PLAYER_LOSE", "YES");
+            EngineHost.Run(3f);
+
+            Assert.Equal(MissionManager.GameoverTag.YouWon, manager.gameoverTag);
+            Assert.Equal(1, PlayerPrefs.GetInt("didUserWin"));
+            Assert.Equal(2 * SharedPreferences.CoinsOnEnemeyCount + SharedPreferences.ThisMissionWinsCoins, PlayerPrefs.GetInt(SharedPreferences.CoinsCurrency));
+            Assert.Equal(1, PlayerPrefs.GetInt(SharedPreferences.GameOverCounter));
         }
 
         [Fact]
@@ -292,6 +311,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SkippingTheTutorialHidesTheShownHint()
+        {
+            StartMission(2, level: 1, nextMission: 1);
+            var tutorial = Find<TutorialController>();
+            EngineHost.Run(12f);
+            Assert.True(tutorial.Sheild.activeSelf);
+            tutorial.SkipTutorial();
+            EngineHost.Frame();
+
+            Assert.False(tutorial.Sheild.activeSelf);
+            Assert.False(tutorial.btnSkip.activeSelf);
+            Assert.True(tutorial.gameStart);
+        }
+
+        [Fact]
         public void TheTutorialsLookAtStepNarrowsTheView()
         {
             StartMission(2, level: 1, nextMission: 1);
@@ -378,7 +412,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(MissionData.GameOverCondition.DefendYourMDeer, 1, 0, false, "NotEnoughHeadShot")]
+        [InlineData(MissionData.GameOverCondition.DefendYourMDeer, 1, 0, false, "TargetsNotKilled")]
         [InlineData(MissionData.GameOverCondition.HeadShot, 0, 0, true, null)]
         [InlineData(MissionData.GameOverCondition.HeadShot, 1, 0, false, "NotEnoughHeadShot")]
         [InlineData(MissionData.GameOverCondition.HeartShot, 0, 0, true, null)]
