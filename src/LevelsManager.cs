@@ -1244,7 +1244,8 @@ public class LevelsManager : MonoBehaviour
             L20Active.SetActive(false);
             //---------------------
             L21Locked.SetActive(false);
-            L21.SetActive(true);
+            L21.SetActive(false);
+            L21Active.SetActive(true);
         }
 
         if (LevelsCleared == 22)
@@ -1330,9 +1331,11 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
-            L22.SetActive(true);
+            L22.SetActive(false);
+            L22Active.SetActive(true);
         }
 
         if (LevelsCleared == 23)
@@ -1418,12 +1421,15 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
-            L23.SetActive(true);
+            L23.SetActive(false);
+            L23Active.SetActive(true);
         }
 
         if (LevelsCleared == 24)
@@ -1509,15 +1515,19 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
-            L24.SetActive(true);
+            L24.SetActive(false);
+            L24Active.SetActive(true);
         }
 
         if (LevelsCleared == 25)
@@ -1603,18 +1613,23 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
-            L25.SetActive(true);
+            L25.SetActive(false);
+            L25Active.SetActive(true);
         }
 
         if (LevelsCleared == 26)
@@ -1700,21 +1715,27 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
-            L26.SetActive(true);
+            L26.SetActive(false);
+            L26Active.SetActive(true);
         }
 
         if (LevelsCleared == 27)
@@ -1800,24 +1821,31 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
-            L27.SetActive(true);
+            L27.SetActive(false);
+            L27Active.SetActive(true);
         }
 
         if (LevelsCleared == 28)
@@ -1903,27 +1931,35 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
-            L28.SetActive(true);
+            L28.SetActive(false);
+            L28Active.SetActive(true);
         }
 
         if (LevelsCleared == 29)
@@ -2009,30 +2045,39 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
-            L29.SetActive(true);
+            L29.SetActive(false);
+            L29Active.SetActive(true);
         }
 
         if (LevelsCleared == 30)
@@ -2118,33 +2163,43 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
-            L30.SetActive(true);
+            L30.SetActive(false);
+            L30Active.SetActive(true);
         }
 
         if (LevelsCleared == 31)
@@ -2230,36 +2285,47 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
-            L31.SetActive(true);
+            L31.SetActive(false);
+            L31Active.SetActive(true);
         }
 
         if (LevelsCleared == 32)
@@ -2345,42 +2411,54 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
-            L32.SetActive(true);
+            L32.SetActive(false);
+            L32Active.SetActive(true);
         }
 
         if (LevelsCleared == 33)
@@ -2466,45 +2544,58 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
-            L33.SetActive(true);
+            L33.SetActive(false);
+            L33Active.SetActive(true);
         }
 
         if (LevelsCleared == 34)
@@ -2590,48 +2681,62 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
-            L34.SetActive(true);
+            L34.SetActive(false);
+            L34Active.SetActive(true);
         }
 
         if (LevelsCleared == 35)
@@ -2717,51 +2822,66 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
             L34.SetActive(true);
+            L34Active.SetActive(false);
             //---------------------
             L35Locked.SetActive(false);
-            L35.SetActive(true);
+            L35.SetActive(false);
+            L35Active.SetActive(true);
         }
 
         if (LevelsCleared == 36)
@@ -2847,54 +2967,70 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
             L34.SetActive(true);
+            L34Active.SetActive(false);
             //---------------------
             L35Locked.SetActive(false);
             L35.SetActive(true);
+            L35Active.SetActive(false);
             //---------------------
             L36Locked.SetActive(false);
-            L36.SetActive(true);
+            L36.SetActive(false);
+            L36Active.SetActive(true);
         }
 
         if (LevelsCleared == 37)
@@ -2980,57 +3116,74 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
             L34.SetActive(true);
+            L34Active.SetActive(false);
             //---------------------
             L35Locked.SetActive(false);
             L35.SetActive(true);
+            L35Active.SetActive(false);
             //---------------------
             L36Locked.SetActive(false);
             L36.SetActive(true);
+            L36Active.SetActive(false);
             //---------------------
             L37Locked.SetActive(false);
-            L37.SetActive(true);
+            L37.SetActive(false);
+            L37Active.SetActive(true);
         }
 
         if (LevelsCleared == 38)
@@ -3116,60 +3269,78 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
             L34.SetActive(true);
+            L34Active.SetActive(false);
             //---------------------
             L35Locked.SetActive(false);
             L35.SetActive(true);
+            L35Active.SetActive(false);
             //---------------------
             L36Locked.SetActive(false);
             L36.SetActive(true);
+            L36Active.SetActive(false);
             //---------------------
             L37Locked.SetActive(false);
             L37.SetActive(true);
+            L37Active.SetActive(false);
             //---------------------
             L38Locked.SetActive(false);
-            L38.SetActive(true);
+            L38.SetActive(false);
+            L38Active.SetActive(true);
         }
 
         if (LevelsCleared == 39)
@@ -3255,67 +3426,86 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
             L34.SetActive(true);
+            L34Active.SetActive(false);
             //---------------------
             L35Locked.SetActive(false);
             L35.SetActive(true);
+            L35Active.SetActive(false);
             //---------------------
             L36Locked.SetActive(false);
             L36.SetActive(true);
+            L36Active.SetActive(false);
             //---------------------
             L37Locked.SetActive(false);
             L37.SetActive(true);
+            L37Active.SetActive(false);
             //---------------------
             L38Locked.SetActive(false);
             L38.SetActive(true);
+            L38Active.SetActive(false);
             //---------------------
             L39Locked.SetActive(false);
-            L39.SetActive(true);
+            L39.SetActive(false);
+            L39Active.SetActive(true);
         }
 
-        // 40 is the highest value any branch handles. With it, levels 1 to 40 have their done
-        // object on and their lock off.
+        // 40 is the highest value any branch handles. With it, levels 1 to 39 have their done
+        // object on and their lock off, and level 40 is current.
         if (LevelsCleared == 40)
         {
             L1Active.SetActive(false);
@@ -3399,66 +3589,86 @@ public class LevelsManager : MonoBehaviour
             //---------------------
             L21Locked.SetActive(false);
             L21.SetActive(true);
+            L21Active.SetActive(false);
             //---------------------
             L22Locked.SetActive(false);
             L22.SetActive(true);
+            L22Active.SetActive(false);
             //---------------------
             L23Locked.SetActive(false);
             L23.SetActive(true);
+            L23Active.SetActive(false);
             //---------------------
             L24Locked.SetActive(false);
             L24.SetActive(true);
+            L24Active.SetActive(false);
             //---------------------
             L25Locked.SetActive(false);
             L25.SetActive(true);
+            L25Active.SetActive(false);
             //---------------------
             L26Locked.SetActive(false);
             L26.SetActive(true);
+            L26Active.SetActive(false);
             //---------------------
             L27Locked.SetActive(false);
             L27.SetActive(true);
+            L27Active.SetActive(false);
             //---------------------
             L28Locked.SetActive(false);
             L28.SetActive(true);
+            L28Active.SetActive(false);
             //---------------------
             L29Locked.SetActive(false);
             L29.SetActive(true);
+            L29Active.SetActive(false);
             //---------------------
             L30Locked.SetActive(false);
             L30.SetActive(true);
+            L30Active.SetActive(false);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
             //---------------------
             L31Locked.SetActive(false);
             L31.SetActive(true);
+            L31Active.SetActive(false);
             //---------------------
             L32Locked.SetActive(false);
             L32.SetActive(true);
+            L32Active.SetActive(false);
             //---------------------
             L33Locked.SetActive(false);
             L33.SetActive(true);
+            L33Active.SetActive(false);
             //---------------------
             L34Locked.SetActive(false);
             L34.SetActive(true);
+            L34Active.SetActive(false);
             //---------------------
             L35Locked.SetActive(false);
             L35.SetActive(true);
+            L35Active.SetActive(false);
             //---------------------
             L36Locked.SetActive(false);
             L36.SetActive(true);
+            L36Active.SetActive(false);
             //---------------------
             L37Locked.SetActive(false);
             L37.SetActive(true);
+            L37Active.SetActive(false);
             //---------------------
             L38Locked.SetActive(false);
             L38.SetActive(true);
+            L38Active.SetActive(false);
             //---------------------
             L39Locked.SetActive(false);
             L39.SetActive(true);
+            L39Active.SetActive(false);
             //---------------------
             L40Locked.SetActive(false);
-            L40.SetActive(true);
+            L40.SetActive(false);
+            L40Active.SetActive(true);
         }
     }
 }

@@ -288,6 +288,17 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("L3Locked"));
             Assert.NotNull(GameObject.Find("L4Locked"));
             Assert.Null(GameObject.Find("L4"));
+
+            // Past level 20 the same holds, and the marker moves on with the progress.
+            PlayerPrefs.SetInt("NextMissionNum", 21);
+            EngineHost.Frame();
+            Assert.NotNull(GameObject.Find("L21Active"));
+            PlayerPrefs.SetInt("NextMissionNum", 22);
+            EngineHost.Frame();
+            Assert.NotNull(GameObject.Find("L21"));
+            Assert.Null(GameObject.Find("L21Active"));
+            Assert.NotNull(GameObject.Find("L22Active"));
+            Assert.Null(GameObject.Find("L22"));
         }
 
         [Fact]
