@@ -451,14 +451,13 @@ public class ButtonControll_old : MonoBehaviour
             {
                 gun_4_move = true;
             }
-            // Only here the arrows come back at once, so at slot 4 they stay usable while the last
-            // slide runs.
+            // The last slide keeps the arrows hidden too; GunShopSystem shows them when it ends.
             if (CurrentIndex == 4)
             {
                 gun_5_move = true;
 
-                leftArrow.SetActive(true);
-                rightArrow.SetActive(true);
+                leftArrow.SetActive(false);
+                rightArrow.SetActive(false);
             }
         }
     }
