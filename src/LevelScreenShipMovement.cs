@@ -29,6 +29,8 @@ public class LevelScreenShipMovement : MonoBehaviour
             if (index > 20)
             {
                 Debug.LogError("GameEnd");
+                // Past the last level the ship stays at the last cleared marker.
+                target_tempPos = transform.position;
                 return;
             }
 
