@@ -122,12 +122,12 @@ public class ButtonControll_old : MonoBehaviour
     {
         Time.timeScale = 1;
         // "GameOver" in LoadedLevel means the player came back from a finished round, so the menu
-        // skips straight to the level screen; the key is overwritten first so this happens once
-        // per return.
+        // skips straight to the level screen; OnPlay still reads the key, so it plays no button
+        // sound, and the key is then overwritten so this happens once per return.
         if (PlayerPrefs.GetString("LoadedLevel") == "GameOver")
         {
-            PlayerPrefs.SetString("LoadedLevel", Application.loadedLevelName);
             OnPlay();
+            PlayerPrefs.SetString("LoadedLevel", Application.loadedLevelName);
         }
 
         shop_Position = false;
