@@ -122,12 +122,12 @@ public class ButtonControll_old : MonoBehaviour
     {
         Time.timeScale = 1;
         // "GameOver" in LoadedLevel means the player came back from a finished round, so the menu
-        // skips straight to the level screen; the key is overwritten first so this happens once
-        // per return.
+        // skips straight to the level screen; OnPlay still reads the key, so it plays no button
+        // sound, and the key is then overwritten so this happens once per return.
         if (PlayerPrefs.GetString("LoadedLevel") == "GameOver")
         {
-            PlayerPrefs.SetString("LoadedLevel", Application.loadedLevelName);
             OnPlay();
+            PlayerPrefs.SetString("LoadedLevel", Application.loadedLevelName);
         }
 
         shop_Position = false;
@@ -451,14 +451,13 @@ public class ButtonControll_old : MonoBehaviour
             {
                 gun_4_move = true;
             }
-            // Only here the arrows come back at once, so at slot 4 they stay usable while the last
-            // slide runs.
+            // The last slide keeps the arrows hidden too; GunShopSystem shows them when it ends.
             if (CurrentIndex == 4)
             {
                 gun_5_move = true;
 
-                leftArrow.SetActive(true);
-                rightArrow.SetActive(true);
+                leftArrow.SetActive(false);
+                rightArrow.SetActive(false);
             }
         }
     }
