@@ -43,7 +43,7 @@ public class AccelerometerControllCS : MonoBehaviour {
 			isCalling=true;
 			
 		}
-		else
+		else if(Input.acceleration.x<=.03f&&Input.acceleration.x>=-.03f)
 			isCalling=false;
 		// Scaled by frame time, e.g. offset 0.1 at 0.02 s gives 0.9.
 		operating*=Time.deltaTime*450;
