@@ -140,7 +140,10 @@ public class BullScene : MonoBehaviour
         bullHigh.SetActive(true);
 
         // This runs after activation, so the model now shown restarts the current state.
+        float speed = animationSpeed;
         UpdateAnimation();
+        animationSpeed = speed;
+        ChangeAnimationSpeed();
     }
 
     private void ChangeToLowPoly()
@@ -148,7 +151,9 @@ public class BullScene : MonoBehaviour
         bullLow.SetActive(true);
         bullHigh.SetActive(false);
 
+        float speed = animationSpeed;
         UpdateAnimation();
+        animationSpeed = speed;
         ChangeAnimationSpeed();
     }
 

@@ -300,7 +300,7 @@ namespace Game.Tests
             Click("Low Poly");
             Assert.True(scene.bullLow.activeSelf);
             Assert.False(scene.bullHigh.activeSelf);
-            Assert.All(bulls, b => Assert.Equal(1f, b.GetComponent<Animator>().speed));
+            Assert.All(bulls, b => Assert.Equal(2.5f, b.GetComponent<Animator>().speed));
             Click("Normal");
             Assert.False(scene.bullLow.activeSelf);
             Assert.True(scene.bullHigh.activeSelf);
