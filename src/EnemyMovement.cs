@@ -44,6 +44,7 @@ public class EnemyMovement : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
+		isGrounded = characterController.isGrounded;
 		if (!isGrounded) {
 			// After 0.5 s with GravityMult 1, fallvelocity reaches -45.
 			fallvelocity -= 90 * GravityMult * Time.deltaTime;
@@ -82,7 +83,7 @@ public class EnemyMovement : MonoBehaviour {
 		if (Walk_Anim_Played==true) {
 		
 			moveDirection = (transform.forward * Speed * Time.deltaTime);
-			moveDirection.y=fallvelocity;
+			moveDirection.y=fallvelocity*Time.deltaTime;
 			characterController.Move(moveDirection);
 	
 		
