@@ -51,7 +51,7 @@ public class EnemyMovement : MonoBehaviour {
 		}
 
 	
-		if (Input.GetKey (KeyCode.M)) {
+		if (Input.GetKeyDown (KeyCode.M)) {
 		
 			objectin_idle_mode=false;
 		
