@@ -145,7 +145,7 @@ public class Animal_AI : MonoBehaviour
             if (GrDownAssigned)
             {
 
-                SelectedDestinationCounter = Random.Range(0, PointsOfDownGoup.Count-1);
+                SelectedDestinationCounter = Random.Range(0, PointsOfDownGoup.Count);
                 Destination = PointsOfDownGoup[SelectedDestinationCounter];
                 GrDownPointCheck[SelectedDestinationCounter] = true;
             }
@@ -168,7 +168,7 @@ public class Animal_AI : MonoBehaviour
 
             if (GrUpAssigned)
             {
-                SelectedDestinationCounter = Random.Range(0, PointsOfUpGroup.Count-1);
+                SelectedDestinationCounter = Random.Range(0, PointsOfUpGroup.Count);
                 Destination = PointsOfUpGroup[SelectedDestinationCounter];
                 GrUpPointCheck[SelectedDestinationCounter] = true;
             }
