@@ -237,11 +237,11 @@ public class Animal_AI : MonoBehaviour
         yield return new WaitForSeconds(HideHereForSecounds);
         Debug.Log("HideTimeCompleted So Go To Next Point");
         MyNaveMesh.Resume();
-        // The point is chosen from the counter before it is incremented.
+        // The counter moves past the point just reached before the next point is chosen from it.
+        SelectedDestinationCounter++;
         ChangeNextDestinationPoint();
         // This clears the arrival flag so Update can detect the next arrival.
         ReachOnPosition = !ReachOnPosition;
-        SelectedDestinationCounter++;
     }
 
 
