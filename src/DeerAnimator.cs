@@ -145,6 +145,12 @@ public class DeerAnimator : MonoBehaviour
                 objectin_idle_mode = false;
             }
         }
+        else
+        {
+            // Resting names hold for one clip, then allow the next pick.
+            yield return new WaitForSeconds(deer.GetCurrentAnimatorClipInfo(0)[0].clip.length);
+            Idle_Played = false;
+        }
     }
     /// <summary>
     /// Sets the named bool to SetTrue and every other listed bool to OtherAnimSetFalse. With the

@@ -449,6 +449,12 @@ namespace Game.Tests
                 EngineHost.Frame();
                 Assert.Single(names, n => deer.deer.GetBool(n));
             }
+
+            // A rest (Eating, Lay, Up, Attack, Died) lasts one clip, then the next pick follows.
+            for (int i = 0; i < 600 && !names.Skip(4).Any(deer.deer.GetBool); i++) EngineHost.Frame();
+            string rest = names.Single(deer.deer.GetBool);
+            EngineHost.Run(1.5f);
+            Assert.False(deer.deer.GetBool(rest));
             Assert.Empty(EngineHost.Exceptions);
         }
     }
