@@ -13,6 +13,7 @@ public class DeerMovement : MonoBehaviour {
 	private float isRunningStartTime;
 	CharacterController characterController; 
 	private bool isGrounded;
+	private IEnumerator mood;
 	
 	public float GravityMult=1;
 	public float Speed=3;
@@ -31,7 +32,7 @@ public class DeerMovement : MonoBehaviour {
 	void Start () {
 		isRunning=false;
 		characterController = GetComponent<CharacterController>();
-		StartCoroutine(ChangeMood());
+		StartCoroutine(mood=ChangeMood());
 	}
 	
 	/// <summary>
@@ -66,7 +67,7 @@ public class DeerMovement : MonoBehaviour {
 			if(Time.time>=isRunningStartTime+4){
 				isRunning=false;
 				isRunningStartTime=0;
-				StartCoroutine(ChangeMood());
+				StartCoroutine(mood=ChangeMood());
 			}
 			
 			characterController.Move(moveDirection);
@@ -95,7 +96,7 @@ public class DeerMovement : MonoBehaviour {
 		StopCoroutine(ChangeMood());
 		// Re-arms itself only while not fleeing. The end of a flight restarts it.
 		if(!isRunning){
-			StartCoroutine(ChangeMood());
+			StartCoroutine(mood=ChangeMood());
 		}
 	}
 	
@@ -104,7 +105,7 @@ public class DeerMovement : MonoBehaviour {
   }
 
   public void RunNow() {
-    StopCoroutine(ChangeMood());
+    StopCoroutine(mood);
     StartCoroutine(RunCall());
   }
 

@@ -384,6 +384,7 @@ namespace Game.Tests
         public void OneDeerShotSendsTheHerdRunningForFourSeconds()
         {
             DeerMovement a = null, b = null, away = null;
+            Random.InitState(2); // the first mood wait of DeerA, 5 s, outlasts the flight
             EngineHost.BuildScene(() =>
             {
                 a = Herd("DeerA", Vector3.zero);
@@ -403,6 +404,18 @@ namespace Game.Tests
 
             EngineHost.Run(3f);
             Assert.NotEqual("run", a.GetComponent<Animation>().playing);
+
+            // The flight stopped the pending mood wait, so one chain goes on: its picks (each overwrites
+            // the unused state 3) come 2 s or more apart.
+            float last = 0f;
+            for (int i = 0; i < 60 * 20; i++)
+            {
+                a.state = 3;
+                EngineHost.Frame();
+                if (a.state == 3) continue;
+                Assert.True(Time.time - last > 1.9f);
+                last = Time.time;
+            }
             Assert.Empty(EngineHost.Exceptions);
         }
 
