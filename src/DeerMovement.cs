@@ -43,6 +43,8 @@ public class DeerMovement : MonoBehaviour {
 		isGrounded=GroundChecking();
 		if(isGrounded==false){
 			fallvelocity-=90*GravityMult*Time.deltaTime;
+		}else{
+			fallvelocity=0;
 		}
 		if(state==0){transform.GetComponent<Animation>().CrossFade(IdlePose);
 			moveDirection = Vector3.zero;
@@ -52,7 +54,7 @@ public class DeerMovement : MonoBehaviour {
 		}else{
 			transform.GetComponent<Animation>().CrossFade(RunPose);
 			moveDirection = transform.forward*Speed*Time.deltaTime;
-			moveDirection.y = fallvelocity;
+			moveDirection.y = fallvelocity*Time.deltaTime;
 		}
 		
 		characterController.Move(moveDirection);
@@ -61,7 +63,7 @@ public class DeerMovement : MonoBehaviour {
 		if(isRunning){
 			transform.GetComponent<Animation>().CrossFade(RunnPose);
 			moveDirection = transform.forward*RunSpeed*Time.deltaTime;
-			moveDirection.y = fallvelocity;
+			moveDirection.y = fallvelocity*Time.deltaTime;
 			
 			// Flight ends four seconds after RunCall records the start time, then moods resume.
 			if(Time.time>=isRunningStartTime+4){

@@ -436,6 +436,21 @@ namespace Game.Tests
             Assert.Equal(moved > 0f ? 0f : 5f, deer.transform.position.y);
         }
 
+        // The fall speed gathered while idling in the air is per second: the first walking frame drops
+        // the deer a little, not all the way down.
+        [Fact]
+        public void DeerFallsGraduallyAfterIdlingInTheAir()
+        {
+            DeerMovement deer = null;
+            EngineHost.BuildScene(() => deer = Herd("Deer", new Vector3(0f, 5f, 0f)));
+            deer.state = 0;
+            EngineHost.Run(1f);
+            deer.state = 2;
+            EngineHost.Frame();
+
+            Assert.InRange(deer.transform.position.y, 3f, 4.9f);
+        }
+
         // A3
         [Fact]
         public void DeerAnimatorSetsOneBoolAndWalksForward()
