@@ -125,7 +125,7 @@ public class AnimalAttackingAI : MonoBehaviour {
 			Debug.LogError ("@@@--" + ATTAK_ANIM + "--- is Playing");
 			yield return new WaitForSeconds (gameObject.GetComponent<Animation> ().clip.length);
 			Debug.LogError ("@@@--" + ATTAK_ANIM + "-@@@ is Played ---------------------------- "+Enemy_Target.transform.name );
-			attackPlayer = true;
+			attackPlayer = false;
 		}
 	}
 	

@@ -242,6 +242,26 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // After a close bite the stages are weighed again: a deer now 50 away is roared at and run down.
+        [Fact]
+        public void HunterWeighsTheStagesAgainAfterABite()
+        {
+            Mission();
+            AnimalAttackingAI lion = null;
+            EngineHost.BuildScene(() =>
+            {
+                Scenes.Make("Deer", null, true, "MDeer").transform.position = new Vector3(0f, 0f, -40f);
+                lion = Hunter(new Vector3(0f, 0f, -45f));
+            });
+            EngineHost.Frame();
+            Assert.Equal("bite", lion.GetComponent<Animation>().playing);
+            lion.Enemy_Target.position = new Vector3(0f, 0f, 5f);
+            EngineHost.Run(1.1f);
+
+            Assert.Equal("roar", lion.GetComponent<Animation>().playing);
+            Assert.Equal(15f, lion.Enemy_NavMeshAgent.speed);
+        }
+
         // Distance stages (11-150 roars and sprints, above): 200 and over walks looking for a hunt,
         // under 10 attacks slowly; in 150-200 and 10-11 nothing changes.
         [Theory]
