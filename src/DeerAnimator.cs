@@ -139,7 +139,7 @@ public class DeerAnimator : MonoBehaviour
                 Speed = 3.5f;
                 // Needs at least one collected destination. With none, index 0 is out of range.
                 int random = UnityEngine.Random.Range(0, MDEER_WALK_AREA.Count);
-                transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(MDEER_WALK_AREA[random].position - transform.position), rotationSpeed * Time.deltaTime);
+                transform.rotation = Quaternion.LookRotation(MDEER_WALK_AREA[random].position - transform.position);
                 Debug.LogWarning("Change Direction " + transform.rotation);
                 yield return new WaitForSeconds(deer.GetCurrentAnimatorClipInfo(0)[0].clip.length);
                 objectin_idle_mode = false;
