@@ -13,6 +13,7 @@ public class DeerMovement : MonoBehaviour {
 	private float isRunningStartTime;
 	CharacterController characterController; 
 	private bool isGrounded;
+	private IEnumerator mood;
 	
 	public float GravityMult=1;
 	public float Speed=3;
@@ -31,7 +32,7 @@ public class DeerMovement : MonoBehaviour {
 	void Start () {
 		isRunning=false;
 		characterController = GetComponent<CharacterController>();
-		StartCoroutine(ChangeMood());
+		StartCoroutine(mood=ChangeMood());
 	}
 	
 	/// <summary>
@@ -42,6 +43,8 @@ public class DeerMovement : MonoBehaviour {
 		isGrounded=GroundChecking();
 		if(isGrounded==false){
 			fallvelocity-=90*GravityMult*Time.deltaTime;
+		}else{
+			fallvelocity=0;
 		}
 		if(state==0){transform.GetComponent<Animation>().CrossFade(IdlePose);
 			moveDirection = Vector3.zero;
@@ -51,7 +54,7 @@ public class DeerMovement : MonoBehaviour {
 		}else{
 			transform.GetComponent<Animation>().CrossFade(RunPose);
 			moveDirection = transform.forward*Speed*Time.deltaTime;
-			moveDirection.y = fallvelocity;
+			moveDirection.y = fallvelocity*Time.deltaTime;
 		}
 		
 		characterController.Move(moveDirection);
@@ -60,13 +63,13 @@ public class DeerMovement : MonoBehaviour {
 		if(isRunning){
 			transform.GetComponent<Animation>().CrossFade(RunnPose);
 			moveDirection = transform.forward*RunSpeed*Time.deltaTime;
-			moveDirection.y = fallvelocity;
+			moveDirection.y = fallvelocity*Time.deltaTime;
 			
 			// Flight ends four seconds after RunCall records the start time, then moods resume.
 			if(Time.time>=isRunningStartTime+4){
 				isRunning=false;
 				isRunningStartTime=0;
-				StartCoroutine(ChangeMood());
+				StartCoroutine(mood=ChangeMood());
 			}
 			
 			characterController.Move(moveDirection);
@@ -95,7 +98,7 @@ public class DeerMovement : MonoBehaviour {
 		StopCoroutine(ChangeMood());
 		// Re-arms itself only while not fleeing. The end of a flight restarts it.
 		if(!isRunning){
-			StartCoroutine(ChangeMood());
+			StartCoroutine(mood=ChangeMood());
 		}
 	}
 	
@@ -104,7 +107,7 @@ public class DeerMovement : MonoBehaviour {
   }
 
   public void RunNow() {
-    StopCoroutine(ChangeMood());
+    StopCoroutine(mood);
     StartCoroutine(RunCall());
   }
 

@@ -242,6 +242,26 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
+        // After a close bite the stages are weighed again: a deer now 50 away is roared at and run down.
+        [Fact]
+        public void HunterWeighsTheStagesAgainAfterABite()
+        {
+            Mission();
+            AnimalAttackingAI lion = null;
+            EngineHost.BuildScene(() =>
+            {
+                Scenes.Make("Deer", null, true, "MDeer").transform.position = new Vector3(0f, 0f, -40f);
+                lion = Hunter(new Vector3(0f, 0f, -45f));
+            });
+            EngineHost.Frame();
+            Assert.Equal("bite", lion.GetComponent<Animation>().playing);
+            lion.Enemy_Target.position = new Vector3(0f, 0f, 5f);
+            EngineHost.Run(1.1f);
+
+            Assert.Equal("roar", lion.GetComponent<Animation>().playing);
+            Assert.Equal(15f, lion.Enemy_NavMeshAgent.speed);
+        }
+
         // Distance stages (11-150 roars and sprints, above): 200 and over walks looking for a hunt,
         // under 10 attacks slowly; in 150-200 and 10-11 nothing changes.
         [Theory]
@@ -384,6 +404,7 @@ namespace Game.Tests
         public void OneDeerShotSendsTheHerdRunningForFourSeconds()
         {
             DeerMovement a = null, b = null, away = null;
+            Random.InitState(2); // the first mood wait of DeerA, 5 s, outlasts the flight
             EngineHost.BuildScene(() =>
             {
                 a = Herd("DeerA", Vector3.zero);
@@ -403,6 +424,18 @@ namespace Game.Tests
 
             EngineHost.Run(3f);
             Assert.NotEqual("run", a.GetComponent<Animation>().playing);
+
+            // The flight stopped the pending mood wait, so one chain goes on: its picks (each overwrites
+            // the unused state 3) come 2 s or more apart.
+            float last = 0f;
+            for (int i = 0; i < 60 * 20; i++)
+            {
+                a.state = 3;
+                EngineHost.Frame();
+                if (a.state == 3) continue;
+                Assert.True(Time.time - last > 1.9f);
+                last = Time.time;
+            }
             Assert.Empty(EngineHost.Exceptions);
         }
 
@@ -421,6 +454,21 @@ namespace Game.Tests
             Assert.Equal(clip, deer.GetComponent<Animation>().playing);
             Assert.Equal(moved, deer.transform.position.z, 1);
             Assert.Equal(moved > 0f ? 0f : 5f, deer.transform.position.y);
+        }
+
+        // The fall speed gathered while idling in the air is per second: the first walking frame drops
+        // the deer a little, not all the way down.
+        [Fact]
+        public void DeerFallsGraduallyAfterIdlingInTheAir()
+        {
+            DeerMovement deer = null;
+            EngineHost.BuildScene(() => deer = Herd("Deer", new Vector3(0f, 5f, 0f)));
+            deer.state = 0;
+            EngineHost.Run(1f);
+            deer.state = 2;
+            EngineHost.Frame();
+
+            Assert.InRange(deer.transform.position.y, 3f, 4.9f);
         }
 
         // A3
@@ -449,6 +497,12 @@ namespace Game.Tests
                 EngineHost.Frame();
                 Assert.Single(names, n => deer.deer.GetBool(n));
             }
+
+            // A rest (Eating, Lay, Up, Attack, Died) lasts one clip, then the next pick follows.
+            for (int i = 0; i < 600 && !names.Skip(4).Any(deer.deer.GetBool); i++) EngineHost.Frame();
+            string rest = names.Single(deer.deer.GetBool);
+            EngineHost.Run(1.5f);
+            Assert.False(deer.deer.GetBool(rest));
             Assert.Empty(EngineHost.Exceptions);
         }
     }
