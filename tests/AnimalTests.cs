@@ -53,7 +53,6 @@ namespace Game.Tests
             return deer;
         }
 
-        // A1
         [Fact]
         public void DeerRunsToTheForestAndEscapes()
         {
@@ -96,7 +95,6 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // A4
         [Fact]
         public void DeerWandersBetweenWalkAndIdleClips()
         {
@@ -157,7 +155,6 @@ namespace Game.Tests
             return predator;
         }
 
-        // A5
         [Fact]
         public void PredatorTouchKillsTheDeerAndNamesTheKiller()
         {
@@ -217,7 +214,6 @@ namespace Game.Tests
             return ai;
         }
 
-        // A6
         [Fact]
         public void HunterRoarsThenRunsAtTheDeer()
         {
@@ -284,7 +280,6 @@ namespace Game.Tests
             Assert.Equal(clip, lion.GetComponent<Animation>().playing);
         }
 
-        // A7
         [Fact]
         public void PredatorFindsAlertsChasesAndKillsTheDeer()
         {
@@ -323,7 +318,6 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // A8
         [Fact]
         public void AnimalWalksOneGroupInOrderThenTheOther()
         {
@@ -358,7 +352,6 @@ namespace Game.Tests
             Assert.Empty(EngineHost.Exceptions);
         }
 
-        // A9
         [Fact]
         public void EnemyWalksIdlesAndObeysTheKeys()
         {
@@ -399,7 +392,6 @@ namespace Game.Tests
             return deer.AddComponent<DeerMovement>();
         }
 
-        // A2
         [Fact]
         public void OneDeerShotSendsTheHerdRunningForFourSeconds()
         {
@@ -471,7 +463,6 @@ namespace Game.Tests
             Assert.InRange(deer.transform.position.y, 3f, 4.9f);
         }
 
-        // A3
         [Fact]
         public void DeerAnimatorSetsOneBoolAndWalksForward()
         {

@@ -16,7 +16,6 @@ namespace Game.Tests
             return made;
         }
 
-        // A10
         [Fact]
         public void TiltFromTheStartPoseGivesTheAxis()
         {
@@ -47,7 +46,6 @@ namespace Game.Tests
             Assert.Equal(axisY, tilt.Accelro_meter().y, 3);
         }
 
-        // A11
         [Fact]
         public void ArrowKeysMoveAlongTheWorldAxes()
         {
@@ -60,7 +58,6 @@ namespace Game.Tests
             Assert.Equal(3f, walker.transform.position.z, 3);
         }
 
-        // A12
         [Fact]
         public void FollowerTakesTheTargetsPlaceWithScaledHeight()
         {
@@ -77,7 +74,7 @@ namespace Game.Tests
             Assert.Equal(new Vector3(4f, 3f, 2f), follower.transform.position);
         }
 
-        // A13: the menu (scene 0) turns the gun slower than the other scenes.
+        // The menu (scene 0) turns the gun slower than the other scenes.
         [Theory]
         [InlineData(0, 2.22f)]
         [InlineData(3, 5f)]
@@ -90,7 +87,6 @@ namespace Game.Tests
             Assert.Equal(10f * speed, Find<Gun_Rotation>().transform.localEulerAngles.y, 2);
         }
 
-        // A14
         [Fact]
         public void LuckyPointHidesAfterFourSecondsAndAdds222()
         {
@@ -126,7 +122,6 @@ namespace Game.Tests
             Assert.False(hider.objectToHide.activeSelf);
         }
 
-        // A15
         [Fact]
         public void EmitterPlaysRestsAndPlaysAgain()
         {
@@ -149,7 +144,6 @@ namespace Game.Tests
             Assert.True(particles.isPlaying);
         }
 
-        // A16
         [Fact]
         public void RagdollPiecesStartWithTheVelocity()
         {
@@ -167,7 +161,7 @@ namespace Game.Tests
                 Assert.Equal(5f, piece.transform.position.z, 1);
         }
 
-        // A17: queue sets the first material; queues then set each material in order, extras ignored.
+        // Queue sets the first material; queues then set each material in order, extras ignored.
         [Theory]
         [InlineData(new int[0], 3000, 2000)]
         [InlineData(new[] { 3100, 3200, 3300, 3400 }, 3100, 3200)]
@@ -187,7 +181,6 @@ namespace Game.Tests
             Assert.Equal(new[] { first, second, queues.Length > 2 ? 3300 : 2000 }, materials.Select(m => m.renderQueue));
         }
 
-        // A18
         [Fact]
         public void HoldingCSavesNumberedScreenshots()
         {
@@ -214,7 +207,6 @@ namespace Game.Tests
             }
         }
 
-        // A19
         [Fact]
         public void ScreenChangerLoadsTheNamedScene()
         {
@@ -225,7 +217,6 @@ namespace Game.Tests
             Assert.Null(Find<ScreenChanger>());
         }
 
-        // A20
         [Fact]
         public void BackKeyShowsTheExitAdThenQuits()
         {
@@ -241,7 +232,6 @@ namespace Game.Tests
             Assert.True(EngineHost.QuitRequested);
         }
 
-        // A21
         [Fact]
         public void NoiseWandersSmoothlyWithinOneEitherWay()
         {
@@ -281,7 +271,6 @@ namespace Game.Tests
             EngineHost.Frame();
         }
 
-        // A22
         [Fact]
         public void BullButtonsDriveBothBulls()
         {
@@ -325,7 +314,6 @@ namespace Game.Tests
             Assert.Equal(shown, button.EndsWith("material") ? skin.name : scene.animationText.text);
         }
 
-        // A23
         [Fact]
         public void FacebookMenusAnswerTheirButtons()
         {
