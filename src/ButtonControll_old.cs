@@ -1,4 +1,3 @@
-using System;
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -80,8 +79,6 @@ public class ButtonControll_old : MonoBehaviour
 
     public GameObject PurchaseWindow;    
     public AdManager Admanager;
-
-    private static Action<bool> oj;
 
     private void Awake()
     {
