@@ -60,9 +60,6 @@ public class Animal_AI : MonoBehaviour
                             GrUpPointCheck.Add(false);
                             
                         }
-
-                        PointsOfUpGroup.ToArray();
-                        GrUpPointCheck.ToArray();
                     }
                 }
 
@@ -75,14 +72,10 @@ public class Animal_AI : MonoBehaviour
                             PointsOfDownGoup.Add(tr3);
                             GrDownPointCheck.Add(false);
                         }
-                        PointsOfDownGoup.ToArray();
-                        GrDownPointCheck.ToArray();
-
                     }
                 }
                 AIGruops.Add(tr);
             }
-            AIGruops.ToArray();
         }
 
         

@@ -49,7 +49,6 @@ public class DeerAnimator : MonoBehaviour
                 MDEER_WALK_AREA.Add(DMD.transform);
             }
         }
-        MDEER_WALK_AREA.ToArray();
     }
 
     void Start()

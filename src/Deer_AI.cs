@@ -25,7 +25,6 @@ public class Deer_AI : MonoBehaviour {
 				Children.Add(destination.transform);
 			} 
 		}
-		Children.ToArray ();
 		Destination_no=Children [UnityEngine.Random.Range (0, Children.Count)];
 	}
 	// Use this for initialization

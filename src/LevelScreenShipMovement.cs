@@ -109,7 +109,6 @@ public class LevelScreenShipMovement : MonoBehaviour
         if (levelnexttrue && PlayerPrefs.GetInt("levelnexttrue") == 1)
         {
             levelnexttrue = !levelnexttrue;
-            PlayerPrefs.GetInt("levelnexttrue");
             Start();
         }
 

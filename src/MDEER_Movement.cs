@@ -29,13 +29,12 @@ public class MDEER_Movement : MonoBehaviour
 	public bool Walk_Anim_Played;
 
 	void SetDeerRandomDestination(){
+		// Only walk-area children are collected; an empty list makes the direction change throw.
 		foreach (Transform destination in Parent_to_childs_destination.transform) {
 			if (destination.tag == "MDEER_WALK_AREA") {
 				MDEER_WALK_AREA.Add(destination.transform);
 			} 
 		}
-		// Only walk-area children are collected; an empty list makes the direction change throw.
-		MDEER_WALK_AREA.ToArray ();
 	}
 
 	public string MySting="deer_walking";
