@@ -29,7 +29,7 @@ public class EnemyMovement : MonoBehaviour {
 		characterController = GetComponent<CharacterController>();
 
 		//Collection of animations assigned in inspector
-		AnimationClip Im = (AnimationClip) ObjectAnimtions[Random.Range(0,ObjectAnimtions.Length)];
+		AnimationClip Im = ObjectAnimtions[Random.Range(0,ObjectAnimtions.Length)];
 		
 		if (Im.name == "walk") {
 			Walk_Anim_Played=true;
@@ -112,7 +112,7 @@ public class EnemyMovement : MonoBehaviour {
 	IEnumerator WaitforIdle_animation(){
 
 		// Starts at 1 to skip the walk clip, so two or more clips are needed.
-		AnimationClip Idle_anim = (AnimationClip) ObjectAnimtions[Random.Range(1,ObjectAnimtions.Length)];
+		AnimationClip Idle_anim = ObjectAnimtions[Random.Range(1,ObjectAnimtions.Length)];
 		
 		
 		if (Idle_anim.name != "walk_") {

@@ -22,7 +22,7 @@ public class EnemySpawner : MonoBehaviour
         if (spawnedEnemies.Count >= MaxObject)
             return;
 
-        GameObject newEnemy = (GameObject)Instantiate(enemyPrefab, transform.position, transform.rotation);
+        GameObject newEnemy = Instantiate(enemyPrefab, transform.position, transform.rotation);
         spawnedEnemies.Add(newEnemy);
         MissionManager.Instance.enemies.Add(newEnemy);
     }

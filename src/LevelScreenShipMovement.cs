@@ -95,8 +95,7 @@ public class LevelScreenShipMovement : MonoBehaviour
             // here rather than each frame.
             norTar = (target.position - transform.position).normalized;
             angle = Mathf.Atan2(norTar.y, norTar.x) * Mathf.Rad2Deg;
-            Quaternion rotation;
-            rotation = new Quaternion();
+            Quaternion rotation = new Quaternion();
             rotation.eulerAngles = new Vector3(0, 0, angle);
             transform.rotation = rotation;
         
