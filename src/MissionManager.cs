@@ -143,7 +143,7 @@ public class MissionManager : MonoBehaviour {
     bool ispause = false;
     bool isresume = false;
 
-    private int flag = 1;
+    private int enemiesRefilled = 1;
 
     /// <summary>
     /// Looked up lazily and cached; null when no MissionManager is in the scene.
@@ -796,13 +796,13 @@ public class MissionManager : MonoBehaviour {
             }
 
             // replace all enemies                  
-            if (enemies.Count <= 1 && flag == 0)
+            if (enemies.Count <= 1 && enemiesRefilled == 0)
             {
                 // The enemies.Count < targetHunt part skips the refill when the remaining quota is
                 // already covered, e.g. one enemy alive and targetHunt 1.
-                if (((enemies.Count <= 1 && flag == 0) && enemies.Count < targetHunt && flag == 0) )
+                if (((enemies.Count <= 1 && enemiesRefilled == 0) && enemies.Count < targetHunt && enemiesRefilled == 0) )
                 {
-                    flag = 1;
+                    enemiesRefilled = 1;
 
                     foreach (EnemySpawner spawner in activeSpawners)
                     {
@@ -812,9 +812,9 @@ public class MissionManager : MonoBehaviour {
                 }
 
             }
-            if (enemies.Count > 1 && flag == 1)
+            if (enemies.Count > 1 && enemiesRefilled == 1)
             {
-                flag = 0;
+                enemiesRefilled = 0;
             }
 
         }
