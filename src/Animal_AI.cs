@@ -44,37 +44,37 @@ public class Animal_AI : MonoBehaviour
         // throws.
         Transform MyDestinationsGroups = GameObject.Find("Destinations").transform;
 
-        foreach (Transform tr in MyDestinationsGroups)
+        foreach (Transform group in MyDestinationsGroups)
         {
             // Only children whose names contain "Group" count as groups. Their children named with
             // "AIPoint" become points, each with a check flag at the same index.
-            if (tr.name.Contains("Group"))
+            if (group.name.Contains("Group"))
             {
-                if (tr.name.Contains("UpSide"))
+                if (group.name.Contains("UpSide"))
                 {
-                    foreach (Transform tr2 in tr)
+                    foreach (Transform point in group)
                     {
-                        if (tr2.name.Contains("AIPoint"))
+                        if (point.name.Contains("AIPoint"))
                         {
-                            PointsOfUpGroup.Add(tr2);
+                            PointsOfUpGroup.Add(point);
                             GrUpPointCheck.Add(false);
                             
                         }
                     }
                 }
 
-                if (tr.name.Contains("DownSide"))
+                if (group.name.Contains("DownSide"))
                 {
-                    foreach (Transform tr3 in tr)
+                    foreach (Transform point in group)
                     {
-                        if (tr3.name.Contains("AIPoint"))
+                        if (point.name.Contains("AIPoint"))
                         {
-                            PointsOfDownGoup.Add(tr3);
+                            PointsOfDownGoup.Add(point);
                             GrDownPointCheck.Add(false);
                         }
                     }
                 }
-                AIGruops.Add(tr);
+                AIGruops.Add(group);
             }
         }
 

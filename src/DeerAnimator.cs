@@ -42,11 +42,11 @@ public class DeerAnimator : MonoBehaviour
     /// </summary>
     private void SetDeerRandomDestination()
     {
-        foreach (Transform DMD in Parent_to_childs_destination.transform)
+        foreach (Transform destination in Parent_to_childs_destination.transform)
         {
-            if (DMD.tag == "MDEER_WALK_AREA")
+            if (destination.tag == "MDEER_WALK_AREA")
             {
-                MDEER_WALK_AREA.Add(DMD.transform);
+                MDEER_WALK_AREA.Add(destination.transform);
             }
         }
     }
@@ -59,17 +59,17 @@ public class DeerAnimator : MonoBehaviour
         characterController = GetComponent<CharacterController>();
         // Integer Random.Range excludes its max. With nine names this picks index 0 to 7 and never
         // "Died".
-        string temp = AnimationNames[UnityEngine.Random.Range(0, AnimationNames.Length - 1)];
+        string animName = AnimationNames[UnityEngine.Random.Range(0, AnimationNames.Length - 1)];
         // Both branches play the same name. Only the moving names also start forward motion at
         // once.
-        if (temp == "Walking" || temp == "Jumping" || temp == "Trotting" || temp == "Galloping")
+        if (animName == "Walking" || animName == "Jumping" || animName == "Trotting" || animName == "Galloping")
         {
             Walk_Anim_Played = true;
-            DeerAnimatorUpdater(temp, true, false);
+            DeerAnimatorUpdater(animName, true, false);
         }
         else
         {
-            DeerAnimatorUpdater(temp, true, false);
+            DeerAnimatorUpdater(animName, true, false);
         }
     }
     void Update()

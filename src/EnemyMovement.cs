@@ -29,14 +29,14 @@ public class EnemyMovement : MonoBehaviour {
 		characterController = GetComponent<CharacterController>();
 
 		//Collection of animations assigned in inspector
-		AnimationClip Im = ObjectAnimtions[Random.Range(0,ObjectAnimtions.Length)];
+		AnimationClip startClip = ObjectAnimtions[Random.Range(0,ObjectAnimtions.Length)];
 		
-		if (Im.name == "walk") {
+		if (startClip.name == "walk") {
 			Walk_Anim_Played=true;
 					
 		} else {
 			
-			gameObject.GetComponent<Animation>().CrossFade (Im.name);
+			gameObject.GetComponent<Animation>().CrossFade (startClip.name);
 		}
 	
 	}

@@ -43,13 +43,13 @@ public class MDEER_Movement : MonoBehaviour
 	{
 		Parent_to_childs_destination = GameObject.Find ("RunAwayDestination");
 			SetDeerRandomDestination();
-		AnimationClip rep = ObjectAnimtions[Random.Range(0, ObjectAnimtions.Length)];
+		AnimationClip startClip = ObjectAnimtions[Random.Range(0, ObjectAnimtions.Length)];
 		// A starting "deer_walking" pick skips the cross-fade and only enables movement.
-		if (rep.name == "deer_walking") {
+		if (startClip.name == "deer_walking") {
 			Walk_Anim_Played = true;
 		}
 		else 
-			GetComponent<Animation> ().CrossFade (rep.name);
+			GetComponent<Animation> ().CrossFade (startClip.name);
 	}
 
 	// Update is called once per frame

@@ -1,12 +1,12 @@
 using UnityEngine;
 public class Scrren_Shoot : MonoBehaviour
 {
-    int no;
+    int screenshotNumber;
 
     // Use this for initialization
     void Start()
     {
-        no = PlayerPrefs.GetInt("Sreen_shoot");
+        screenshotNumber = PlayerPrefs.GetInt("Sreen_shoot");
     }
 
     // Update is called once per frame
@@ -16,9 +16,9 @@ public class Scrren_Shoot : MonoBehaviour
         {
             // Runs every frame C is held; the counter is saved so file names continue across
             // sessions.
-            Application.CaptureScreenshot("Assets/SS/Screen_Shoots" + no + ".png", 2);
-            no = no + 1;
-            PlayerPrefs.SetInt("Sreen_shoot", no);
+            Application.CaptureScreenshot("Assets/SS/Screen_Shoots" + screenshotNumber + ".png", 2);
+            screenshotNumber = screenshotNumber + 1;
+            PlayerPrefs.SetInt("Sreen_shoot", screenshotNumber);
 
         }
     }
