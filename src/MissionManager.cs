@@ -90,7 +90,7 @@ public class MissionManager : MonoBehaviour {
     int max_C_ShotMissed;
     int maxShotMissed;
 
-    private float tempTime = 0f;
+    private float missionStartTime = 0f;
     private float tutTime = 0f;
 
     public Text MissionConditionText, SharkSpeedText, missionTimeText, missionTargetsText, missionNoText, popUpText, coinsCurrencyText;
@@ -342,7 +342,7 @@ public class MissionManager : MonoBehaviour {
         PlayerPrefs.SetInt(SharedPreferences.PlayerScore , PlayerPrefs.GetInt(SharedPreferences.CoinsCurrency));
 
         dataDone = false;
-        tempTime = Time.time;
+        missionStartTime = Time.time;
 
         missionTime = MissionData.Instance.missionTime;
         Debug.Log("*****!!!\tMission Time:\t" + missionTime);
@@ -698,7 +698,7 @@ public class MissionManager : MonoBehaviour {
         // targetHunt made before this point is replaced.
         if (!dataDone)
         {
-            if (Time.time >= tempTime + 2.2f)
+            if (Time.time >= missionStartTime + 2.2f)
             {
                 missionTime = MissionData.Instance.missionTime;
                 targetHunt = MissionData.Instance.targetHunt;
@@ -768,7 +768,7 @@ public class MissionManager : MonoBehaviour {
 
         // The countdown runs only at normal speed. Both pause (0) and the shield slow-down (0.25)
         // stop it, and it starts 4 s after Start.
-        if (!gameOver && Time.timeScale == 1f && Time.time >= tempTime + 4f)
+        if (!gameOver && Time.timeScale == 1f && Time.time >= missionStartTime + 4f)
         {
             missionTime -= Time.deltaTime;
             if ((int)(missionTime) % 60 > 9)
@@ -782,7 +782,7 @@ public class MissionManager : MonoBehaviour {
 
             // missionTimeOver, reset to 0 in Awake, lets this path call Gameover at most once per
             // mission. The 5 s check keeps it from firing before the countdown has run.
-            if (missionTime <= 0f && Time.time >= tempTime + 5f)
+            if (missionTime <= 0f && Time.time >= missionStartTime + 5f)
             {
 
                 if (PlayerPrefs.GetInt("missionTimeOver", 0) == 0)
