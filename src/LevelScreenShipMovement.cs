@@ -3,9 +3,9 @@ using UnityEngine;
 public class LevelScreenShipMovement : MonoBehaviour
 {
     public Transform target;
-    private Vector3 target_tempPos; 
+    private Vector3 stopPosition; 
     public bool levelnexttrue = false;
-    private Vector3 norTar;
+    private Vector3 heading;
     private float angle;
     public Transform[] ShipLevelDestination;
     float speed = 44;
@@ -30,7 +30,7 @@ public class LevelScreenShipMovement : MonoBehaviour
             {
                 Debug.LogError("GameEnd");
                 // Past the last level the ship stays at the last cleared marker.
-                target_tempPos = transform.position;
+                stopPosition = transform.position;
                 return;
             }
 
@@ -42,59 +42,59 @@ public class LevelScreenShipMovement : MonoBehaviour
             {
                 // Each mission has a hand-set offset so the ship stops beside the marker instead
                 // of covering it; e.g. index 5 stops 50 units below.
-                target_tempPos = new Vector3(target.position.x, target.position.y - 50, target.position.z);
+                stopPosition = new Vector3(target.position.x, target.position.y - 50, target.position.z);
             }
 
             else if (index == 6 || index == 8)
             {
-                target_tempPos = new Vector3(target.position.x + 50, target.position.y - 30, target.position.z);
+                stopPosition = new Vector3(target.position.x + 50, target.position.y - 30, target.position.z);
             }
 
             else if (index == 7)
             {
-                target_tempPos = new Vector3(target.position.x + 50, target.position.y + 30, target.position.z);
+                stopPosition = new Vector3(target.position.x + 50, target.position.y + 30, target.position.z);
             }
 
             else if (index == 9)
             {
-                target_tempPos = new Vector3(target.position.x + 30, target.position.y - 50, target.position.z);
+                stopPosition = new Vector3(target.position.x + 30, target.position.y - 50, target.position.z);
             }
             else if (index == 10)
             {
-                target_tempPos = new Vector3(target.position.x - 50, target.position.y - 40, target.position.z);
+                stopPosition = new Vector3(target.position.x - 50, target.position.y - 40, target.position.z);
             }
             else if (index == 11 || index == 12 || index == 13 || index == 14)
             {
-                target_tempPos = new Vector3(target.position.x - 50, target.position.y, target.position.z);
+                stopPosition = new Vector3(target.position.x - 50, target.position.y, target.position.z);
             }
             else if (index == 15)
             {
                 // Up Middle
-                target_tempPos = new Vector3(target.position.x, target.position.y + 40, target.position.z);
+                stopPosition = new Vector3(target.position.x, target.position.y + 40, target.position.z);
             }
             else if (index == 16)
             {
-                target_tempPos = new Vector3(target.position.x - 40, target.position.y + 30, target.position.z);
+                stopPosition = new Vector3(target.position.x - 40, target.position.y + 30, target.position.z);
             }
 
             else if (index == 17 || index == 19)
             {
-                target_tempPos = new Vector3(target.position.x - 40, target.position.y - 30, target.position.z);
+                stopPosition = new Vector3(target.position.x - 40, target.position.y - 30, target.position.z);
             }
             else if(index == 2 || index ==3)
             {
-                target_tempPos = new Vector3(target.position.x - 75, target.position.y, target.position.z);
+                stopPosition = new Vector3(target.position.x - 75, target.position.y, target.position.z);
             }
             else 
             {
-                target_tempPos = new Vector3(target.position.x - 50, target.position.y, target.position.z);
+                stopPosition = new Vector3(target.position.x - 50, target.position.y, target.position.z);
             }
 
 
             // The heading points at the marker itself, not the offset stop point, and is set once
             // here rather than each frame.
-            norTar = (target.position - transform.position).normalized;
-            angle = Mathf.Atan2(norTar.y, norTar.x) * Mathf.Rad2Deg;
+            heading = (target.position - transform.position).normalized;
+            angle = Mathf.Atan2(heading.y, heading.x) * Mathf.Rad2Deg;
             Quaternion rotation = new Quaternion();
             rotation.eulerAngles = new Vector3(0, 0, angle);
             transform.rotation = rotation;
@@ -113,6 +113,6 @@ public class LevelScreenShipMovement : MonoBehaviour
 
         // Moves 44 units per second and stops exactly on the stop point without overshooting.
         var step = speed * Time.deltaTime;
-        transform.position = Vector3.MoveTowards(transform.position, target_tempPos, step);
+        transform.position = Vector3.MoveTowards(transform.position, stopPosition, step);
     }
 }
