@@ -203,7 +203,7 @@ public class GameOverManager : MonoBehaviour
     {
         int coins = PlayerPrefs.GetInt(SharedPreferences.EarnedCoinsInThisMission);
         int targetsKilled = PlayerPrefs.GetInt("TargetsKilled");
-        string gameWonReasonText = string.Empty;
+        string resultText = string.Empty;
 
         // If no reason matches, the lost text stays empty and only the fixed lines below are
         // shown.
@@ -211,45 +211,45 @@ public class GameOverManager : MonoBehaviour
         {
             if (PlayerPrefs.GetString("GameLostReason") == "YouKilled")
             {
-                gameWonReasonText = "You Lose\n\nReason is : You killed by Enemy";
+                resultText = "You Lose\n\nReason is : You killed by Enemy";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "TargetsNotKilled")
             {
-                gameWonReasonText = "You Lose\n\nReason is : You didn't kill all targets";
+                resultText = "You Lose\n\nReason is : You didn't kill all targets";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "TimeOver")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \nMission time is over";
+                resultText = "You Lose\n\nReason is : \nMission time is over";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "NotEnoughHeadShot")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \nOnly Head shots was not enough";
+                resultText = "You Lose\n\nReason is : \nOnly Head shots was not enough";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "NotEnoughHeartShot")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \nHeart shots was not enough";
+                resultText = "You Lose\n\nReason is : \nHeart shots was not enough";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "YouMissed_3_Shot")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \nYou missed too much shots";
+                resultText = "You Lose\n\nReason is : \nYou missed too much shots";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "YouMissed_3_C_Shot")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \nYou missed 3 Consective shots";
+                resultText = "You Lose\n\nReason is : \nYou missed 3 Consective shots";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "DeerKilledByAnimnal")
             {
                 // KillerName is read as stored; an empty value leaves the sentence starting with
                 // "kills".
-                gameWonReasonText = "You Lose\n\nReason is : \n" + PlayerPrefs.GetString("KillerName") + " kills your Deer ";
+                resultText = "You Lose\n\nReason is : \n" + PlayerPrefs.GetString("KillerName") + " kills your Deer ";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "MDeer_Killed_by_you")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \n You killed your Deer ";
+                resultText = "You Lose\n\nReason is : \n You killed your Deer ";
             }
             if (PlayerPrefs.GetString("GameLostReason") == "MDeerEscaped")
             {
-                gameWonReasonText = "You Lose\n\nReason is : \n Deer run away in jungle ";
+                resultText = "You Lose\n\nReason is : \n Deer run away in jungle ";
             }
 
 
@@ -259,7 +259,7 @@ public class GameOverManager : MonoBehaviour
         }
         else
         {
-            gameWonReasonText = gameWonReason[Random.Range(0, gameWonReason.Length)];
+            resultText = gameWonReason[Random.Range(0, gameWonReason.Length)];
             missionStatsText.color = Color.green;
             // The level map ship reads this flag to advance to the next destination.
             PlayerPrefs.SetInt("levelnexttrue", 1);
@@ -268,9 +268,9 @@ public class GameOverManager : MonoBehaviour
             missionStatsText.text = string.Empty + PlayerPrefs.GetInt("LuckyPointCounter") + " Time Lucky in mission ";
         }
 
-        print("Coins : " + coins + " Targets Killed : " + targetsKilled + "GameLostReason : " + gameWonReasonText );
+        print("Coins : " + coins + " Targets Killed : " + targetsKilled + "GameLostReason : " + resultText );
 
-        missionStatsText.text += gameWonReasonText;
+        missionStatsText.text += resultText;
         missionStatsText.text += "\n\nUnlock The Gun To Achieve the Level Difficulty";
 
         missionStatsText.text += "\n\n" + targetsKilled + " times you kill Shark : \n" +targetsKilled+"\t*\t" + SharedPreferences.CoinsOnEnemeyCount;
