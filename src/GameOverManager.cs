@@ -73,8 +73,8 @@ public class GameOverManager : MonoBehaviour
         // leaves it unset, so the panel can come back after three more game overs.
         if (PlayerPrefs.GetString("RateUs") != "true")
         {
-            Debug.LogError("GameOverCounter: " + PlayerPrefs.GetInt("GameOverCounter", 0));
-            if (PlayerPrefs.GetInt("GameOverCounter") >= 3)
+            Debug.LogError("GameOverCounter: " + PlayerPrefs.GetInt(SharedPreferences.GameOverCounter, 0));
+            if (PlayerPrefs.GetInt(SharedPreferences.GameOverCounter) >= 3)
             {
                 RateUS.SetActive(true);
                 PlayerPrefs.SetString("RateUs", "false");
