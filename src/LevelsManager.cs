@@ -143,7 +143,7 @@ public class LevelsManager : MonoBehaviour
     /// Copy of the saved "NextMissionNum" value. LevelSystem picks its branch from this number
     /// alone.
     /// </summary>
-    private int LevelsCleared;
+    private int NextMissionNum;
 
     private string sceneName;
 
@@ -152,7 +152,7 @@ public class LevelsManager : MonoBehaviour
         // PlayerPrefs.GetInt returns 0 when the key has never been saved, and LevelSystem treats 0
         // the same as 1. This read gives the field a value before the first Update, which reads it
         // again anyway.
-        LevelsCleared = PlayerPrefs.GetInt("NextMissionNum");
+        NextMissionNum = PlayerPrefs.GetInt("NextMissionNum");
     }
 
     void Start ()
@@ -167,7 +167,7 @@ public class LevelsManager : MonoBehaviour
     {
         // Read again every frame, so progress saved elsewhere while this screen is open shows up
         // on the next frame without reloading the scene.
-        LevelsCleared = PlayerPrefs.GetInt("NextMissionNum");
+        NextMissionNum = PlayerPrefs.GetInt("NextMissionNum");
 
         // Runs every frame, whether or not the value changed. A SetActive call that repeats the
         // current state leaves the object as it is.
@@ -175,7 +175,7 @@ public class LevelsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the icons for the current LevelsCleared. Each branch matches one exact value, so at
+    /// Sets the icons for the current NextMissionNum. Each branch matches one exact value, so at
     /// most one runs per frame. Each branch sets only the objects it names, and every object it
     /// leaves out keeps its state from the scene or from an earlier frame. A value below 0 or above
     /// 40 matches no branch, so nothing changes that frame.
@@ -184,7 +184,7 @@ public class LevelsManager : MonoBehaviour
     {
         // 0 means nothing has been saved yet, so it shares the fresh-start layout with 1: level 1
         // is current and levels 2 to 20 are locked.
-        if (LevelsCleared == 0 || LevelsCleared == 1)
+        if (NextMissionNum == 0 || NextMissionNum == 1)
         {
             // Level 1 has no lock overlay. Hiding its done object leaves only the current marker
             // showing.
@@ -274,7 +274,7 @@ public class LevelsManager : MonoBehaviour
         // For values 2 to 20, branch N shows levels 1 to N-1 as done and level N as current.
         // Levels after N are not touched, so they rely on having been locked by the scene or by
         // the 0/1 branch.
-        if (LevelsCleared == 2)
+        if (NextMissionNum == 2)
         {
             // L1Active is switched off here because the 0/1 branch may have turned it on in an
             // earlier frame while this screen was open.
@@ -290,7 +290,7 @@ public class LevelsManager : MonoBehaviour
 
         // Worked example for 3: levels 1 and 2 show as done, level 3 as current, and level 4
         // onward stays as the scene or the 0/1 branch left it.
-        if (LevelsCleared == 3)
+        if (NextMissionNum == 3)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -311,7 +311,7 @@ public class LevelsManager : MonoBehaviour
 
         // Same pattern with one more done level. Level 4 is current, and L3Active is cleared in
         // case branch 3 set it earlier.
-        if (LevelsCleared == 4)
+        if (NextMissionNum == 4)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -329,7 +329,7 @@ public class LevelsManager : MonoBehaviour
             L4Active.SetActive(true);
         }
 
-        if (LevelsCleared == 5)
+        if (NextMissionNum == 5)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -351,7 +351,7 @@ public class LevelsManager : MonoBehaviour
             L5Active.SetActive(true);
         }
 
-        if (LevelsCleared == 6)
+        if (NextMissionNum == 6)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -377,7 +377,7 @@ public class LevelsManager : MonoBehaviour
             L6Active.SetActive(true);
         }
 
-        if (LevelsCleared == 7)
+        if (NextMissionNum == 7)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -407,7 +407,7 @@ public class LevelsManager : MonoBehaviour
             L7Active.SetActive(true);
         }
 
-        if (LevelsCleared == 8)
+        if (NextMissionNum == 8)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -441,7 +441,7 @@ public class LevelsManager : MonoBehaviour
             L8Active.SetActive(true);
         }
 
-        if (LevelsCleared == 9)
+        if (NextMissionNum == 9)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -479,7 +479,7 @@ public class LevelsManager : MonoBehaviour
             L9Active.SetActive(true);
         }
 
-        if (LevelsCleared == 10)
+        if (NextMissionNum == 10)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -521,7 +521,7 @@ public class LevelsManager : MonoBehaviour
             L10Active.SetActive(true);
         }
 
-        if (LevelsCleared == 11)
+        if (NextMissionNum == 11)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -567,7 +567,7 @@ public class LevelsManager : MonoBehaviour
             L11Active.SetActive(true);
         }
 
-        if (LevelsCleared == 12)
+        if (NextMissionNum == 12)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -617,7 +617,7 @@ public class LevelsManager : MonoBehaviour
             L12Active.SetActive(true);
         }
 
-        if (LevelsCleared == 13)
+        if (NextMissionNum == 13)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -671,7 +671,7 @@ public class LevelsManager : MonoBehaviour
             L13Active.SetActive(true);
         }
 
-        if (LevelsCleared == 14)
+        if (NextMissionNum == 14)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -729,7 +729,7 @@ public class LevelsManager : MonoBehaviour
             L14Active.SetActive(true);
         }
 
-        if (LevelsCleared == 15)
+        if (NextMissionNum == 15)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -791,7 +791,7 @@ public class LevelsManager : MonoBehaviour
             L15Active.SetActive(true);
         }
 
-        if (LevelsCleared == 16)
+        if (NextMissionNum == 16)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -857,7 +857,7 @@ public class LevelsManager : MonoBehaviour
             L16Active.SetActive(true);
         }
 
-        if (LevelsCleared == 17)
+        if (NextMissionNum == 17)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -927,7 +927,7 @@ public class LevelsManager : MonoBehaviour
             L17Active.SetActive(true);
         }
 
-        if (LevelsCleared == 18)
+        if (NextMissionNum == 18)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1001,7 +1001,7 @@ public class LevelsManager : MonoBehaviour
             L18Active.SetActive(true);
         }
 
-        if (LevelsCleared == 19)
+        if (NextMissionNum == 19)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1080,7 +1080,7 @@ public class LevelsManager : MonoBehaviour
         }
 
         // Level 20 is current here. Levels 1 to 19 show as done.
-        if (LevelsCleared == 20)
+        if (NextMissionNum == 20)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1162,7 +1162,7 @@ public class LevelsManager : MonoBehaviour
             L20Active.SetActive(true);
         }
 
-        if (LevelsCleared == 21)
+        if (NextMissionNum == 21)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1248,7 +1248,7 @@ public class LevelsManager : MonoBehaviour
             L21Active.SetActive(true);
         }
 
-        if (LevelsCleared == 22)
+        if (NextMissionNum == 22)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1338,7 +1338,7 @@ public class LevelsManager : MonoBehaviour
             L22Active.SetActive(true);
         }
 
-        if (LevelsCleared == 23)
+        if (NextMissionNum == 23)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1432,7 +1432,7 @@ public class LevelsManager : MonoBehaviour
             L23Active.SetActive(true);
         }
 
-        if (LevelsCleared == 24)
+        if (NextMissionNum == 24)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1530,7 +1530,7 @@ public class LevelsManager : MonoBehaviour
             L24Active.SetActive(true);
         }
 
-        if (LevelsCleared == 25)
+        if (NextMissionNum == 25)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1632,7 +1632,7 @@ public class LevelsManager : MonoBehaviour
             L25Active.SetActive(true);
         }
 
-        if (LevelsCleared == 26)
+        if (NextMissionNum == 26)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1738,7 +1738,7 @@ public class LevelsManager : MonoBehaviour
             L26Active.SetActive(true);
         }
 
-        if (LevelsCleared == 27)
+        if (NextMissionNum == 27)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1848,7 +1848,7 @@ public class LevelsManager : MonoBehaviour
             L27Active.SetActive(true);
         }
 
-        if (LevelsCleared == 28)
+        if (NextMissionNum == 28)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -1962,7 +1962,7 @@ public class LevelsManager : MonoBehaviour
             L28Active.SetActive(true);
         }
 
-        if (LevelsCleared == 29)
+        if (NextMissionNum == 29)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2080,7 +2080,7 @@ public class LevelsManager : MonoBehaviour
             L29Active.SetActive(true);
         }
 
-        if (LevelsCleared == 30)
+        if (NextMissionNum == 30)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2202,7 +2202,7 @@ public class LevelsManager : MonoBehaviour
             L30Active.SetActive(true);
         }
 
-        if (LevelsCleared == 31)
+        if (NextMissionNum == 31)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2328,7 +2328,7 @@ public class LevelsManager : MonoBehaviour
             L31Active.SetActive(true);
         }
 
-        if (LevelsCleared == 32)
+        if (NextMissionNum == 32)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2461,7 +2461,7 @@ public class LevelsManager : MonoBehaviour
             L32Active.SetActive(true);
         }
 
-        if (LevelsCleared == 33)
+        if (NextMissionNum == 33)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2598,7 +2598,7 @@ public class LevelsManager : MonoBehaviour
             L33Active.SetActive(true);
         }
 
-        if (LevelsCleared == 34)
+        if (NextMissionNum == 34)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2739,7 +2739,7 @@ public class LevelsManager : MonoBehaviour
             L34Active.SetActive(true);
         }
 
-        if (LevelsCleared == 35)
+        if (NextMissionNum == 35)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -2884,7 +2884,7 @@ public class LevelsManager : MonoBehaviour
             L35Active.SetActive(true);
         }
 
-        if (LevelsCleared == 36)
+        if (NextMissionNum == 36)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -3033,7 +3033,7 @@ public class LevelsManager : MonoBehaviour
             L36Active.SetActive(true);
         }
 
-        if (LevelsCleared == 37)
+        if (NextMissionNum == 37)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -3186,7 +3186,7 @@ public class LevelsManager : MonoBehaviour
             L37Active.SetActive(true);
         }
 
-        if (LevelsCleared == 38)
+        if (NextMissionNum == 38)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -3343,7 +3343,7 @@ public class LevelsManager : MonoBehaviour
             L38Active.SetActive(true);
         }
 
-        if (LevelsCleared == 39)
+        if (NextMissionNum == 39)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
@@ -3506,7 +3506,7 @@ public class LevelsManager : MonoBehaviour
 
         // 40 is the highest value any branch handles. With it, levels 1 to 39 have their done
         // object on and their lock off, and level 40 is current.
-        if (LevelsCleared == 40)
+        if (NextMissionNum == 40)
         {
             L1Active.SetActive(false);
             L1.SetActive(true);
